@@ -1,0 +1,11 @@
+using UnityEngine.Events;
+
+namespace JalveLix
+{
+    /// <summary>
+    /// Raised by Close after the view is deactivated.
+    /// </summary>
+    public class OnWrapperClosedEvent : UnityEvent<AbstractViewWrapper>
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using System.Linq;
+using SpitfireConfig;
+
+namespace SpitfireApi
+{
+    public static class CurrencyExtensions
+    {
+        /// <summary>
+        /// True if any currency has this id; an empty list gives false.
+        /// </summary>
+        public static bool Contains(this List<Currency> currencies, CurrencyId currencyId)
+        {
+            return currencies.Any(wallet => wallet.Id == currencyId);
+        }
+    }
+}

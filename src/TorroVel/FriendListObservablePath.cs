@@ -1,0 +1,6 @@
+namespace TorroVel {
+  public class FriendListObservablePath : ObservablePath {
+    public FriendListObservablePath() : base("friends", "friendList") {
+    }
+  }
+}

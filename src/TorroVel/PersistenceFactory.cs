@@ -1,0 +1,7 @@
+namespace TorroVel {
+  public class PersistenceFactory {
+    public static IPersistence Create(string basePath, byte[] sharedKey) {
+      return new FilePersistence(basePath, sharedKey);
+    }
+  }
+}
