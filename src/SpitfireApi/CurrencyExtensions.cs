@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using SpitfireConfig;
+using static SpitfireApi.SpitfireConfig;
 
 namespace SpitfireApi
 {

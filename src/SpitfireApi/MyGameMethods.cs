@@ -5,6 +5,7 @@ using UnityEngine;
 
 namespace SpitfireApi
 {
+    [SpitfireMethod]
     public class MyGameMethods : ISpitfireMethod
     {
         private Spitfire _spitfire;

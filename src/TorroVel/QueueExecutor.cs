@@ -302,6 +302,9 @@ namespace TorroVel
             {
                 if (addFirstInQueue) this.waitingForLoginQueue.AddFirst(new WaitingForLoginRequest { _rawRequest = rawRequest, _receiveDelegate = receivingDelegate });
                 else this.waitingForLoginQueue.AddLast(new WaitingForLoginRequest { _rawRequest = rawRequest, _receiveDelegate = receivingDelegate });
+                // A held request counts as queued, so QueuePersistedRequests does not send a persisted
+                // one again beside the flush at login.
+                rawRequest.Queued = true;
 
             }
             else

@@ -31,7 +31,7 @@ namespace TorroVel {
     private void RequestNotify(ObservablePath observablePath) {
       if (_requestGeneratorDelegate != null) {
         _queueExecutor.QueueRequest(GenerateRequest(_requestGeneratorDelegate, observablePath), new RequestReceiver<TR>((response, error) => {
-          if (_responseReceiverDelegate != null) {
+          if (_responseReceiverDelegate != null && error == null) {
             ReceiveResponse(_responseReceiverDelegate, observablePath, response);
           }
         }), true, 1);

@@ -1,0 +1,155 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Example;
+using TorroVel;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>V1-V4: the queue with the real UnityRequestHttpExecutor against the stand-in server.</summary>
+    public class TorroVelTests : IDisposable
+    {
+        readonly World _world = new World();
+        static readonly byte[] Key = Encryption.StringToByteArray(Program.SharedKeyHex);
+
+        public void Dispose() { _world.Dispose(); }
+
+        QueueExecutor NewQueue()
+        {
+            return new QueueExecutor(_world.Server.ApiUrl, "idle-merge", new FilePersistence(Path.Combine(_world.SaveFolder, "queue"), Key), HttpExecutorFactory.Create(), Key)
+            {
+                Version = "1.0", Platform = "editor", Locale = "en_US"
+            };
+        }
+
+        static bool Pump(QueueExecutor queue, Func<bool> done, int frames = 300)
+        {
+            return Engine.RunUntil(() => { queue.Update(); return done(); }, frames);
+        }
+
+        static T Send<T>(QueueExecutor queue, Request<T> request, out Error error) where T : Response
+        {
+            T answer = null;
+            Error failure = null;
+            var received = false;
+            queue.QueueRequest(request, (response, e) => { answer = response; failure = e; received = true; });
+            Assert.True(Pump(queue, () => received), "no answer to " + request.GetType().Name);
+            error = failure;
+            return answer;
+        }
+
+        /// <summary>Registers a device and logs in the way Spitfire.OnLogin does, replaying persisted requests.</summary>
+        static SessionUser LogIn(QueueExecutor queue, string deviceId)
+        {
+            Error error;
+            var user = Send(queue, new RequestAutoRegister { user = new SessionUser { deviceId = deviceId } }, out error);
+            var loggedIn = false;
+            queue.QueueRequest(new RequestLogin { user = user }, (response, e) =>
+            {
+                queue.UserId = response.userId;
+                queue.Session = response.session;
+                queue.QueuePersistedRequests();
+                loggedIn = true;
+            });
+            Assert.True(Pump(queue, () => loggedIn));
+            return user;
+        }
+
+        static RequestRegisterEvents Event(string line)
+        {
+            return new RequestRegisterEvents { header = "ts,eventId,screen,element,value", events = new List<string> { line } };
+        }
+
+        [Fact]
+        public void TypedResponseAndServerError()
+        {
+            var queue = NewQueue();
+            Error error;
+            var user = Send(queue, new RequestAutoRegister { user = new SessionUser { deviceId = "device-1" } }, out error);
+            Assert.Null(error);
+            Assert.True(user.userId > 0);
+            Assert.False(string.IsNullOrEmpty(user.password));
+
+            var unknown = Send(queue, new RequestDeviceLogin { user = new SessionUser { deviceId = "nobody" } }, out error);
+            Assert.Null(unknown);
+            Assert.True(TorroVel.Utils.IsServerError(error, ServerError.UNKOWN_USERNAME));
+        }
+
+        [Fact]
+        public void RequestHeldUntilLoginIsSentOnce()
+        {
+            var queue = NewQueue();
+            queue.QueueRequest(Event("1,3,main,held,1"));
+            Pump(queue, () => false, 20);
+            Assert.Equal(0, _world.Count("game/common/events"));
+
+            LogIn(queue, "device-2");
+            Pump(queue, () => queue.GetRequestsOut() == 0);
+            Engine.Run(1);
+            queue.Update();
+            Assert.Equal(1, _world.Count("game/common/events"));
+            Assert.Equal(new[] { "1,3,main,held,1" }, _world.Server.Events);
+        }
+
+        [Fact]
+        public void PersistedRequestIsReplayedByTheNextQueue()
+        {
+            var first = NewQueue();
+            first.QueueRequest(Event("2,1,main,start,"));
+
+            var second = NewQueue();
+            LogIn(second, "device-3");
+            Assert.True(Pump(second, () => _world.Server.Events.Count == 1));
+            Pump(second, () => false, 30);
+            Assert.Equal(new[] { "2,1,main,start," }, _world.Server.Events);
+            Assert.Empty(NewQueue().Persistence.Get("persisted_requests", new Dictionary<string, List<object>>())["Requests"]);
+        }
+
+        [Fact]
+        public void PushedNotificationRequestsAndDeliversTheNewState()
+        {
+            var queue = NewQueue();
+            var me = LogIn(queue, "device-4");
+            var push = new ClientPushHandler();
+            var received = new List<CacheableFriendshipList>();
+            new CachedRequestObservableHandler<FriendRequests.RequestListFriends, CacheableFriendshipList>(queue, new VelronoCache(), push,
+                new FriendListObservablePath(), path => new FriendRequests.RequestListFriends(), (path, list) => received.Add(list), null, null);
+
+            push.OnMessageReceived(new NotifyObservableMessage { ObservablePath = new ObservablePath("chats", "chatThread", 1) });
+            push.OnMessageReceived(new NotifyObservableMessage { ObservablePath = new ObservablePath("friends", "friendList", me.userId) });
+            Assert.True(Pump(queue, () => received.Count == 1));
+            Assert.Empty(received[0].users);
+        }
+
+        [Fact]
+        public void ObservedRequestThatFailsDeliversNothing()
+        {
+            var queue = NewQueue();
+            LogIn(queue, "device-5");
+            var push = new ClientPushHandler();
+            var delivered = 0;
+            new RequestObservableHandler<FriendRequests.RequestInviteToFriendship, Response>(queue, push, new FriendListObservablePath(),
+                path => new FriendRequests.RequestInviteToFriendship { FriendUserId = 999999 }, (path, response) => delivered++, null);
+
+            push.OnMessageReceived(new NotifyObservableMessage { ObservablePath = new FriendListObservablePath() });
+            Pump(queue, () => _world.Count("friends/inviteFriend") == 1);
+            Pump(queue, () => false, 10);
+            Assert.Equal(0, delivered);
+        }
+
+        [Fact]
+        public void FilePersistenceKeepsValuesEncryptedAcrossInstances()
+        {
+            var folder = Path.Combine(_world.SaveFolder, "persist");
+            new FilePersistence(folder, Key).Put("player", new SessionUser { userId = 42, username = "secret-name" });
+
+            var again = new FilePersistence(folder, Key).Get("player", new SessionUser());
+            Assert.Equal(42, again.userId);
+            Assert.Equal("secret-name", again.username);
+            Assert.DoesNotContain("secret-name", System.Text.Encoding.UTF8.GetString(File.ReadAllBytes(Path.Combine(folder, "player"))));
+        }
+    }
+}

@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Example;
+using SpitfireApi;
+using Stubs.Server;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>
+    /// A fresh start for each test: no objects, its own save folder, a stand-in server on a free port
+    /// and the shipped SpitfireConfig pointed at it.
+    /// </summary>
+    public class World : IDisposable
+    {
+        public readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "idle-merge-tests", Guid.NewGuid().ToString("N"));
+        public GameServer Server { get; private set; }
+        public readonly List<string> Log = new List<string>();
+
+        public World() : this(null) { }
+
+        public World(GameServer server)
+        {
+            Engine.Reset();
+            Application.persistentDataPath = SaveFolder;
+            Application.logMessageReceived += (condition, stack, type) => { lock (Log) Log.Add(type + ": " + condition); };
+            UseServer(server ?? new GameServer(Program.SharedKeyHex));
+        }
+
+        public void UseServer(GameServer server)
+        {
+            Server = server;
+            JsonUtility.FromJsonOverwrite("{\"_apiUrlOverride\":\"" + server.ApiUrl + "\"}", ExampleScene.Config);
+        }
+
+        /// <summary>Quits and starts again on the same save folder and server, as a player does.</summary>
+        public void Restart()
+        {
+            Engine.Reset();
+            Application.persistentDataPath = SaveFolder;
+            UseServer(Server);
+        }
+
+        /// <summary>Loads the example scene and runs frames until Spitfire has logged in and read its settings.</summary>
+        public void StartLoggedIn()
+        {
+            ExampleScene.Load();
+            Assert.True(Engine.RunUntil(() => Spitfire.Instance.IsLoggedIn && Spitfire.Instance.QueueExecutor.GetRequestsOut() == 0, 600), "no login");
+            Engine.Run(0.5f);
+        }
+
+        public int Count(string uri)
+        {
+            lock (Server.Requests) return Server.Requests.Count(r => r == uri);
+        }
+
+        public void Dispose()
+        {
+            Server.Dispose();
+            Engine.Reset();
+            try { Directory.Delete(SaveFolder, true); } catch (IOException) { }
+        }
+    }
+}
