@@ -140,6 +140,33 @@ namespace Tests
             Assert.Equal(0, delivered);
         }
 
+        static UserImageGetResult Fetch(string url, string etag)
+        {
+            var request = ImageUploadUtils.CreateImageGet(url, etag);
+            request.SendWebRequest();
+            Assert.True(Engine.RunUntil(() => request.isDone, 100));
+            return ImageUploadUtils.ParseDoneImageGet(request);
+        }
+
+        [Fact]
+        public void ImageUploadThenDownloadWithETag()
+        {
+            var queue = NewQueue();
+            LogIn(queue, "device-6");
+            Error error;
+            var upload = Send(queue, new ImageUploadRequests.BeginUpload(), out error);
+            var post = ImageUploadUtils.CreateImageUploadWWW(upload, new byte[] { 0xFF, 0xD8, 1, 2, 3 });
+            Assert.True(Engine.RunUntil(() => post.isDone, 100));
+            Assert.Null(post.error);
+            var location = Send(queue, new ImageUploadRequests.CompleteUpload { imageUpload = upload }, out error);
+            Assert.Equal(upload.imageId, Send(queue, new ImageUploadRequests.ListUploadedImages(), out error).imageLocation.Single().imageId);
+
+            var found = Fetch(location.url, null);
+            Assert.Equal(UserImageGetResult.ResultStatus.FOUND, found.Status);
+            Assert.Equal(UserImageGetResult.ResultStatus.NOT_MODIFIED, Fetch(location.url, found.CacheKey).Status);
+            Assert.Equal(UserImageGetResult.ResultStatus.NOT_FOUND, Fetch(location.url + "x", null).Status);
+        }
+
         [Fact]
         public void FilePersistenceKeepsValuesEncryptedAcrossInstances()
         {
