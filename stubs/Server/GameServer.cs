@@ -116,6 +116,9 @@ namespace Stubs.Server {
                 } catch (Refusal r) {
                     status = 500;
                     answer = new JObject { ["message"] = r.Message, ["description"] = r.Description };
+                } catch (Exception e) {
+                    status = 500;
+                    answer = new JObject { ["message"] = ServerError.INTERNAL_ERROR, ["description"] = e.Message };
                 }
             }
             var json = answer is JToken token ? token.ToString(Formatting.None) : JsonConvert.SerializeObject(answer);

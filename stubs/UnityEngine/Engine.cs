@@ -137,8 +137,9 @@ namespace UnityEngine {
             var objects = Subtree(go).Where(g => g.activeInHierarchy == after).ToList();
             foreach (var g in objects)
                 foreach (var c in g.components.ToList()) {
-                    if (after) { if (s_pending != null) { if (!s_pending.Contains(c) && !c.awoken) s_pending.Add(c); else if (c.awoken) Wake(c); } else Wake(c); }
-                    else Sleep(c, true);
+                    if (!after) Sleep(c, true);
+                    else if (s_pending != null && !c.awoken) { if (!s_pending.Contains(c)) s_pending.Add(c); }
+                    else Wake(c);
                 }
         }
 

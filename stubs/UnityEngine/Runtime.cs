@@ -171,14 +171,17 @@ namespace UnityEngine {
         class FieldsResolver : DefaultContractResolver {
             protected override IList<JsonProperty> CreateProperties(Type type, MemberSerialization memberSerialization) {
                 var list = new List<JsonProperty>();
-                for (var t = type; t != null && t != typeof(object) && t != typeof(Object); t = t.BaseType)
+                for (var t = type; t != null && t != typeof(object) && t != typeof(Object); t = t.BaseType) {
+                    var declared = new List<JsonProperty>();
                     foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
                         if (f.IsNotSerialized || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
                         if (typeof(Object).IsAssignableFrom(f.FieldType)) continue;
                         var p = CreateProperty(f, memberSerialization);
                         p.Readable = p.Writable = true;
-                        list.Insert(0, p);
+                        declared.Add(p);
                     }
+                    list.InsertRange(0, declared);
+                }
                 return list;
             }
         }
