@@ -70,7 +70,8 @@ public class PowerUps : MonoBehaviour
     {
         speedButtonBuy.SetActive(false);
         speedTimeRemaining.SetActive(true);
-        DoubleSpeedTimeRemaining += time;
+        // -1 means off, so a new time starts from 0
+        DoubleSpeedTimeRemaining = Mathf.Max(DoubleSpeedTimeRemaining, 0) + time;
         IsDoubleSpeed = true;
         Core_Track.TrackManager.ChangeRunnerSpeeds();
         Core_Merge.PlayerCurrency.SpeedChangeRev();

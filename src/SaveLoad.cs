@@ -1,6 +1,8 @@
 using System.IO;
 using UnityEngine;
 
+// runs after the other scripts' Start, so the unlocks and the shop are set up before the game starts or loads
+[DefaultExecutionOrder(100)]
 public class SaveLoad : MonoBehaviour
 {
     private string dataPath;
@@ -9,7 +11,8 @@ public class SaveLoad : MonoBehaviour
 
     private void Awake()
     {
-        dataPath = Application.persistentDataPath;
+        // the file names are added straight onto this, inside the save folder
+        dataPath = Application.persistentDataPath + "/";
         if (File.Exists(dataPath + "CharactersBought_v1.txt"))
         {
             IsANewGame = false;
@@ -17,6 +20,18 @@ public class SaveLoad : MonoBehaviour
         else
         {
             IsANewGame = true;
+        }
+    }
+
+    private void Start()
+    {
+        if (IsANewGame)
+        {
+            Core_Merge.TutorialManager.LoadTutorial(true);
+        }
+        else
+        {
+            LoadGame();
         }
     }
 

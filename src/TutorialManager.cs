@@ -70,6 +70,8 @@ public class TutorialManager : MonoBehaviour {
 
 		if (Stage == 4) {
 			finger.Hide ();
+			// nothing is tagged Any, so no tap or drag passes while the money comes in
+			allowedTag = TutorialTag.Any;
 			StartCoroutine (WaitForRevenue ());
 			WaitForTutorial = true;
 		}

@@ -44,6 +44,8 @@ namespace UnityEngine {
         public bool playAutomatically = true;
         public WrapMode wrapMode;
 
+        void OnEnable() { if (playAutomatically && clip != null) Play(); }
+
         public AnimationState this[string name] { get { AnimationState s; _states.TryGetValue(name, out s); return s; } }
         public bool isPlaying { get { return _playing != null; } }
         public bool IsPlaying(string name) { return _playing != null && _playing.name == name; }

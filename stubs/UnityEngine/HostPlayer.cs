@@ -48,11 +48,13 @@ namespace UnityEngine {
             return parts[i];
         }
 
-        /// <summary>The first active object in hierarchy order with that name (or path ending).</summary>
+        /// <summary>The first active object in hierarchy order with that name (or path ending); NAME#N picks the N-th (from 0).</summary>
         public static GameObject Find(string path) {
+            int index = 0, hash = path.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(path.Substring(hash + 1), out index)) path = path.Substring(0, hash);
             var names = path.Split('/');
-            var found = Engine.AllObjects().FirstOrDefault(g => g.activeInHierarchy && Matches(g, names));
-            if (found == null) throw new ArgumentException("no active object named " + path);
+            var found = Engine.AllObjects().Where(g => g.activeInHierarchy && Matches(g, names)).Skip(index).FirstOrDefault();
+            if (found == null) throw new ArgumentException("no active object named " + path + (index > 0 ? "#" + index : ""));
             return found;
         }
         static bool Matches(GameObject g, string[] names) {
@@ -135,15 +137,18 @@ namespace UnityEngine {
             Input.PressKey(key);
         }
 
-        /// <summary>Every active, enabled Text in hierarchy order, as "name: text".</summary>
+        /// <summary>Every active, enabled Text in hierarchy order, as "name: text", and every Image with art as "name: [art]".</summary>
         public static void Show(TextWriter output) {
             foreach (var line in Screen()) output.WriteLine(line);
         }
         public static IEnumerable<string> Screen() {
-            foreach (var g in Engine.AllObjects())
-                if (g.activeInHierarchy)
-                    foreach (var t in g.GetComponents<Text>())
-                        if (t.enabled && t.text.Length > 0) yield return g.name + ": " + t.text.Replace("\n", " / ");
+            foreach (var g in Engine.AllObjects()) {
+                if (!g.activeInHierarchy) continue;
+                foreach (var t in g.GetComponents<Text>())
+                    if (t.enabled && t.text.Length > 0) yield return g.name + ": " + t.text.Replace("\n", " / ");
+                foreach (var i in g.GetComponents<Image>())
+                    if (i.enabled && i.sprite != null) yield return g.name + ": [" + i.sprite.name + "]";
+            }
         }
     }
 }

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Core_Ads : MonoBehaviour
+{
+    public static AdPopup AdPopup;
+
+    private void Awake()
+    {
+        AdPopup = (AdPopup)FindObjectOfType(typeof(AdPopup));
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Core_Analytics : MonoBehaviour
+{
+    public static AnalyticsManager AnalyticsManager;
+
+    private void Awake()
+    {
+        AnalyticsManager = (AnalyticsManager)FindObjectOfType(typeof(AnalyticsManager));
+    }
+}

@@ -1,0 +1,11 @@
+namespace TemplateUI
+{
+	public enum ScreenPosition
+	{
+		left,
+		middle,
+		right,
+		up,
+		down
+	}
+}

@@ -1,0 +1,9 @@
+namespace TemplateUI
+{
+	public enum UIScreen
+	{
+		mainMenu,
+		gameOver,
+		gamePlay
+	}
+}
