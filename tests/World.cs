@@ -54,6 +54,37 @@ namespace Tests
             Engine.Run(0.5f);
         }
 
+        /// <summary>Loads the example scene and runs the first frame, as the program does before reading commands.</summary>
+        public void StartGame()
+        {
+            ExampleScene.Load();
+            Engine.Frame();
+        }
+
+        /// <summary>A typed command, as the player gives it.</summary>
+        public void Do(string command)
+        {
+            var output = new StringWriter();
+            Assert.True(HostPlayer.Execute(command, output));
+            Assert.Equal("", output.ToString());
+        }
+
+        /// <summary>The text (or "[art]") an active object shows, or null when it is not on screen.</summary>
+        public string Shown(string name)
+        {
+            GameObject shown;
+            try { shown = HostPlayer.Find(name); } catch (ArgumentException) { return null; }
+            var text = shown.GetComponent<UnityEngine.UI.Text>();
+            if (text != null && text.enabled && text.text.Length > 0) return text.text;
+            var image = shown.GetComponent<UnityEngine.UI.Image>();
+            return image != null && image.sprite != null ? "[" + image.sprite.name + "]" : null;
+        }
+
+        public string SaveFile(string name)
+        {
+            return File.ReadAllText(Path.Combine(SaveFolder, name));
+        }
+
         public int Count(string uri)
         {
             lock (Server.Requests) return Server.Requests.Count(r => r == uri);

@@ -93,8 +93,11 @@ namespace Stubs.Server {
                     else _pages[prefix](context);
                 }
             } catch (Exception e) {
-                Console.Error.WriteLine("stand-in server: " + e);
-                context.Response.StatusCode = 500;
+                // a request cut off, or one that came after Dispose
+                try {
+                    Console.Error.WriteLine("stand-in server: " + e.Message);
+                    context.Response.StatusCode = 500;
+                } catch (Exception) { }
             }
             try { context.Response.Close(); } catch (Exception) { }
         }

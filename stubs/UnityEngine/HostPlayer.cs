@@ -11,6 +11,9 @@ using UnityEngine.UI;
 
 namespace UnityEngine {
     public static class HostPlayer {
+        /// <summary>The object the pointer was last over: the next command moves the pointer away from it.</summary>
+        static GameObject s_over;
+
         /// <summary>Reads commands until "quit" or the end of the input, running a frame after each.</summary>
         public static void Run(TextReader input, TextWriter output) {
             Engine.Frame();
@@ -89,6 +92,7 @@ namespace UnityEngine {
         }
         static void MoveTo(GameObject from, GameObject to, PointerEventData e) {
             var left = Chain(from); var entered = Chain(to);
+            s_over = to;
             foreach (var g in left.Where(g => !entered.Contains(g))) Send<IPointerExitHandler>(g, h => h.OnPointerExit(e));
             e.pointerEnter = to;
             e.position = to == null ? e.position : (Vector2)to.transform.position;
@@ -99,6 +103,7 @@ namespace UnityEngine {
         public static void Click(string name) {
             var target = Find(name);
             var e = Pointer(target);
+            MoveTo(s_over, target, e);
             var handler = HandlerOf<IPointerClickHandler>(target);
             if (handler == null) throw new ArgumentException(name + " takes no click");
             e.pointerPress = handler;
@@ -109,7 +114,7 @@ namespace UnityEngine {
             var from = Find(fromName);
             var to = Find(toName);
             var e = Pointer(from);
-            MoveTo(null, from, e);
+            MoveTo(s_over, from, e);
             var dragged = HandlerOf<IDragHandler>(from) ?? HandlerOf<IBeginDragHandler>(from) ?? HandlerOf<IEndDragHandler>(from);
             e.pointerPress = e.pointerDrag = dragged;
             e.dragging = true;
