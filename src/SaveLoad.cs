@@ -1,4 +1,6 @@
 using System.IO;
+using JalveLix;
+using SpitfireApi;
 using UnityEngine;
 
 // runs after the other scripts' Start, so the unlocks and the shop are set up before the game starts or loads
@@ -25,6 +27,9 @@ public class SaveLoad : MonoBehaviour
 
     private void Start()
     {
+        // the player hub follows the game's login for its terms and data requests
+        SelnoDex.Init(Spitfire.Instance.QueueExecutor);
+
         if (IsANewGame)
         {
             Core_Merge.TutorialManager.LoadTutorial(true);

@@ -26,6 +26,7 @@ namespace Tests
 
         public World(GameServer server)
         {
+            FreshStatics();
             Engine.Reset();
             Application.persistentDataPath = SaveFolder;
             Application.logMessageReceived += (condition, stack, type) => { lock (Log) Log.Add(type + ": " + condition); };
@@ -36,11 +37,44 @@ namespace Tests
         {
             Server = server;
             JsonUtility.FromJsonOverwrite("{\"_apiUrlOverride\":\"" + server.ApiUrl + "\"}", ExampleScene.Config);
+            HelpCenterAt(server.HelpCenterUrl);
+        }
+
+        /// <summary>Points the hub's help center at an address ({0} the game id, {1} the locale).</summary>
+        public static void HelpCenterAt(string url)
+        {
+            JsonUtility.FromJsonOverwrite("{\"_helpCenterApiUrl\":\"" + url + "\"}", Resources.Load<JalveLix.SelnoDexSettings>("SelnoDex/SelnoDexSettings"));
+        }
+
+        /// <summary>Static state that a new process starts without: the hub's events, language, caches and queued callbacks.</summary>
+        static void FreshStatics()
+        {
+            JalveLix.AbstractViewWrapper.OnWrapperOpened.RemoveAllListeners();
+            JalveLix.AbstractViewWrapper.OnWrapperClosed.RemoveAllListeners();
+            JalveLix.Localisation.Dispose();
+            const System.Reflection.BindingFlags statics = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic;
+            typeof(JalveLix.RequestManager).GetField("_requestManager", statics).SetValue(null, null);
+            ((Queue<Action>)typeof(JalveLix.Dispatcher).GetField("Actions", statics).GetValue(null)).Clear();
+            Application.OpenedUrls.Clear();
+        }
+
+        /// <summary>Runs frames, pausing between them, until the condition holds: for work done off the main thread.</summary>
+        public static bool WaitFor(Func<bool> condition, float seconds = 10)
+        {
+            var until = DateTime.UtcNow.AddSeconds(seconds);
+            while (!condition())
+            {
+                if (DateTime.UtcNow > until) return false;
+                Engine.Frame();
+                System.Threading.Thread.Sleep(2);
+            }
+            return true;
         }
 
         /// <summary>Quits and starts again on the same save folder and server, as a player does.</summary>
         public void Restart()
         {
+            FreshStatics();
             Engine.Reset();
             Application.persistentDataPath = SaveFolder;
             UseServer(Server);

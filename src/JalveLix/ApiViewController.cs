@@ -16,7 +16,7 @@ namespace JalveLix
 
         public virtual void RequestContent()
         {
-            MagCenter.HelpCenter.Navigation.ShowPreloader(Model.Name);
+            SelnoDex.HelpCenter.Navigation.ShowPreloader(Model.Name);
             PerformRequest();
         }
 
@@ -25,13 +25,13 @@ namespace JalveLix
             // Content is built before the preloader is hidden, so no empty screen shows between
             // them.
             ReceivedContent(response.Value);
-            MagCenter.HelpCenter.Navigation.HidePreloader();
+            SelnoDex.HelpCenter.Navigation.HidePreloader();
         }
 
         public virtual void OnContentError(IFuture<T> response)
         {
 	        // The error state is shown before the subclass handler runs, which may pop this view.
-	        MagCenter.HelpCenter.Navigation.ShowPreloader(PreloaderElement.PreloaderState.Error);
+	        SelnoDex.HelpCenter.Navigation.ShowPreloader(PreloaderElement.PreloaderState.Error);
             ReceivedError(response.Error);
         }
 

@@ -1,5 +1,4 @@
 using System;
-using Newtonsoft.Json.Utilities;
 
 namespace JalveLix
 {
@@ -37,7 +36,7 @@ namespace JalveLix
         {
             // This is a prefix match: "pt" finds "pt-br" and "en" finds "en-us". An empty culture
             // matches the first entry, and a null culture throws.
-            var index = CollectionUtils.IndexOf(
+            var index = Array.FindIndex(
                 LanguageCultureNames, c => c.StartsWith(culture.ToLower()));
 
             if (index < 0)

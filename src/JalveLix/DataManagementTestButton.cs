@@ -1,4 +1,3 @@
-using MagCenter;
 using UnityEngine;
 
 namespace JalveLix
@@ -23,11 +22,11 @@ namespace JalveLix
             switch (_view)
             {
                 case PrivacyView.Terms:
-                    TermsOfService.Open(59138001, _language);
+                    SelnoDex.TermsOfService.Open(59138001, _language);
                     break;
                 
                 case PrivacyView.DataManagement:
-                    DataManagement.Open(59138001, _language);
+                    SelnoDex.DataManagement.Open(59138001, _language);
                     break;
             }
         }

@@ -46,7 +46,7 @@ namespace JalveLix
         protected override void ReceivedError(Exception error)
         {
 	        // On failure the articles screen is popped, returning to the sections list.
-	        MagCenter.HelpCenter.Navigation.Pop();
+	        SelnoDex.HelpCenter.Navigation.Pop();
         }
 
         /// <summary>

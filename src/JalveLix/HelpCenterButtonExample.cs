@@ -9,7 +9,7 @@ namespace JalveLix
         public void OnClick()
         {
             // Opens the help center with the inspector-selected language.
-            MagCenter.HelpCenter.Open(59138001, _language);
+            SelnoDex.HelpCenter.Open(59138001, _language);
         }
     }
 }

@@ -58,10 +58,10 @@ namespace JalveLix
 
         void ShowSections(HelpCenterViewModel model, bool setAsRootView = false)
         {
-            var viewController = MagCenter.HelpCenter.Navigation.Push<HelpCenterSectionsViewController>(model);
+            var viewController = SelnoDex.HelpCenter.Navigation.Push<HelpCenterSectionsViewController>(model);
             if (setAsRootView)
             {
-                MagCenter.HelpCenter.Navigation.SetRootView(viewController);
+                SelnoDex.HelpCenter.Navigation.SetRootView(viewController);
             }
         }
     }

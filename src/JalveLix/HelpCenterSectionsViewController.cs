@@ -45,12 +45,12 @@ namespace JalveLix
         protected override void ReceivedError(Exception error)
         {
 	        // On failure this screen is popped. As root it closes the help center.
-	        MagCenter.HelpCenter.Navigation.Pop();
+	        SelnoDex.HelpCenter.Navigation.Pop();
         }
 
         void ShowArticles(HelpCenterViewModel model)
         {
-            MagCenter.HelpCenter.Navigation.Push<HelpCenterArticlesViewController>(model);
+            SelnoDex.HelpCenter.Navigation.Push<HelpCenterArticlesViewController>(model);
         }
     }
 }

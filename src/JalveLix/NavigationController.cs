@@ -77,7 +77,7 @@ namespace JalveLix
             // Popping from root or from an empty stack closes the help center.
             if (currentView == _rootView || currentView == null)
             {
-                MagCenter.HelpCenter.Close();
+                SelnoDex.HelpCenter.Close();
                 return;
             }
 

@@ -108,10 +108,13 @@ namespace JalveLix
                 if (response.HasDataRemovalStatus)
                 {
                     DataRemovalRequestStatus dataRemovalStatus = response.DataRemovalStatus;
-                    // Only Pending and Ready are handled. Any other state leaves the current
-                    // layout as it is.
+                    // No removal asked for, or an expired one, shows the default layout.
                     switch (dataRemovalStatus.GetState())
                     {
+                        case DataRequestState.None:
+                        case DataRequestState.Expired:
+                            DrawDefaultUI();
+                            break;
                         case DataRequestState.Pending:
                             DrawPendingUI();
                             break;

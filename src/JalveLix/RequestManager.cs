@@ -26,7 +26,7 @@ namespace JalveLix
 			// Check if the data is cached
 			if (_memoryPersistence.Contains(key))
 			{
-				getCategoriesFuture.Process(() => _memoryPersistence.Get<GetCategoriesResponse>(key));
+				getCategoriesFuture.Process(() => _memoryPersistence.Get<GetCategoriesResponse>(key, null));
 			}
 			else
 			{
@@ -57,7 +57,7 @@ namespace JalveLix
 			// Check if the data is cached
 			if (_memoryPersistence.Contains(key))
 			{
-				getSectionsFuture.Process(() => _memoryPersistence.Get<GetSectionsResponse>(key));
+				getSectionsFuture.Process(() => _memoryPersistence.Get<GetSectionsResponse>(key, null));
 			}
 			else
 			{
@@ -88,7 +88,7 @@ namespace JalveLix
 			// Check if the data is cached
 			if (_memoryPersistence.Contains(key))
 			{
-				getArticlesFuture.Process(() => _memoryPersistence.Get<GetArticlesResponse>(key));
+				getArticlesFuture.Process(() => _memoryPersistence.Get<GetArticlesResponse>(key, null));
 			}
 			else
 			{

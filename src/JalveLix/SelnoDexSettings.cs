@@ -76,8 +76,12 @@ namespace JalveLix
 
         public static string GetZendeskApiUrl()
 		{
-			return string.Format(ZendeskApi, GameStringId[(int) GameId], Localisation.GetCurrentCultureName());
+			return string.Format(Instance._helpCenterApiUrl, GameStringId[(int) GameId], Localisation.GetCurrentCultureName());
 		}
+
+        // {0} is the game's id, {1} the locale
+        [SerializeField]
+        private string _helpCenterApiUrl = ZendeskApi;
 
         [SerializeField]
         private Game _gameId;

@@ -21,7 +21,7 @@ namespace Stubs.Server {
         public Refusal(string message, string description = "") : base(message) { Description = description; }
     }
 
-    public class GameServer : IDisposable {
+    public partial class GameServer : IDisposable {
         readonly HttpListener _listener = new HttpListener();
         readonly byte[] _sharedKey;
         readonly object _lock = new object();
@@ -64,6 +64,7 @@ namespace Stubs.Server {
             BaseUrl = "http://127.0.0.1:" + port + "/";
             _listener.Prefixes.Add(BaseUrl);
             Routes();
+            HelpCenterRoutes();
             _listener.Start();
             new Thread(Listen) { IsBackground = true, Name = "stand-in server" }.Start();
         }

@@ -97,7 +97,7 @@ namespace UnityEngine {
             return null;
         }
         internal static void SendMessage(GameObject go, string message) {
-            foreach (var c in go.components.ToList()) if (c is MonoBehaviour) Send(c, message);
+            foreach (var c in go.components.ToList()) if (c is MonoBehaviour && c.awoken && !c.destroyed) Send(c, message);
         }
 
         static int ExecutionOrder(Component c) {
@@ -152,9 +152,7 @@ namespace UnityEngine {
         /// <summary>Runs one frame: Start where due, Update, coroutines, Invoke, LateUpdate, then the frame's Destroy calls.</summary>
         public static void Frame() {
             Time.Advance(FrameStep);
-            var live = s_components.Where(c => c is Behaviour && !c.destroyed).OrderBy(ExecutionOrder).ToList();
-            foreach (var c in live)
-                if (!c.started && c.enabledState && !c.destroyed) { c.started = true; Send(c, "Start"); }
+            var live = StartPending();
             foreach (var c in live)
                 if (c.started && c.enabledState && !c.destroyed && c is MonoBehaviour) Send(c, "Update");
             foreach (var c in live)
@@ -167,10 +165,22 @@ namespace UnityEngine {
             RunDestroys();
         }
 
-        /// <summary>Runs frames for the given seconds of game time.</summary>
-        public static void Run(float seconds) {
+        /// <summary>Calls Start on the behaviours that have not started, as Unity does before their first Update
+        /// or input event; returns the live behaviours in execution order.</summary>
+        public static List<Component> StartPending() {
+            var live = s_components.Where(c => c is Behaviour && !c.destroyed).OrderBy(ExecutionOrder).ToList();
+            foreach (var c in live)
+                if (!c.started && c.enabledState && !c.destroyed) { c.started = true; Send(c, "Start"); }
+            return live;
+        }
+
+        /// <summary>Runs frames for the given seconds of game time, with a real pause after each frame if asked.</summary>
+        public static void Run(float seconds, int pauseMilliseconds = 0) {
             int frames = (int)Math.Ceiling(seconds / FrameStep - 1e-4);
-            for (int i = 0; i < frames; i++) Frame();
+            for (int i = 0; i < frames; i++) {
+                Frame();
+                if (pauseMilliseconds > 0) System.Threading.Thread.Sleep(pauseMilliseconds);
+            }
         }
 
         /// <summary>Runs frames until the condition holds; false if it did not within the given frames.</summary>

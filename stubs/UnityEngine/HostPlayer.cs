@@ -27,6 +27,7 @@ namespace UnityEngine {
         public static bool Execute(string line, TextWriter output) {
             var parts = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
             if (parts.Length == 0) return true;
+            Engine.StartPending();
             try {
                 switch (parts[0]) {
                     case "quit": return false;
@@ -34,7 +35,7 @@ namespace UnityEngine {
                     case "drag": Drag(Need(parts, 1), Need(parts, 2)); break;
                     case "type": Type(Need(parts, 1), parts.Length > 2 ? parts[2] : ""); break;
                     case "key": Key(Need(parts, 1)); break;
-                    case "wait": Engine.Run(float.Parse(Need(parts, 1), CultureInfo.InvariantCulture)); return true;
+                    case "wait": Engine.Run(float.Parse(Need(parts, 1), CultureInfo.InvariantCulture), 1); return true;
                     case "show": Show(output); return true;
                     default: output.WriteLine("unknown command: " + parts[0]); return true;
                 }

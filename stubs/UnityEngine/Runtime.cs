@@ -31,7 +31,7 @@ namespace UnityEngine {
 
     public static class Debug {
         static void Write(LogType type, string message, string stackTrace) {
-            var line = type == LogType.Log ? message : type + ": " + message;
+            var line = type == LogType.Log ? message : type + ": " + message + (type == LogType.Exception ? "\n" + stackTrace : "");
             if (type == LogType.Log) Console.Out.WriteLine(line); else Console.Error.WriteLine(line);
             Application.RaiseLog(message, stackTrace ?? "", type);
         }

@@ -81,12 +81,23 @@ namespace UnityEngine {
         public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
-        public Vector2 sizeDelta = new Vector2(100, 100);
+        Vector2 _sizeDelta = new Vector2(100, 100);
+        /// <summary>A change of size sends OnRectTransformDimensionsChange to the object and those below it.</summary>
+        public Vector2 sizeDelta {
+            get { return _sizeDelta; }
+            set {
+                if (_sizeDelta == value) return;
+                _sizeDelta = value;
+                if (gameObject == null) return;
+                foreach (var g in Engine.Subtree(gameObject))
+                    if (g.activeInHierarchy) Engine.SendMessage(g, "OnRectTransformDimensionsChange");
+            }
+        }
         public Vector2 offsetMin, offsetMax;
 
         internal override void CopyFrom(Transform other) {
             base.CopyFrom(other);
-            if (other is RectTransform r) { anchorMin = r.anchorMin; anchorMax = r.anchorMax; pivot = r.pivot; sizeDelta = r.sizeDelta; }
+            if (other is RectTransform r) { anchorMin = r.anchorMin; anchorMax = r.anchorMax; pivot = r.pivot; _sizeDelta = r._sizeDelta; }
         }
         public Vector2 anchoredPosition {
             get { return localPosition; }

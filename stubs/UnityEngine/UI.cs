@@ -105,6 +105,7 @@ namespace UnityEngine.UI {
         public void Clear() { }
     }
 
+    [RequireComponent(typeof(RectTransform))]
     public abstract class Graphic : UIBehaviour {
         public Color color = Color.white;
         public Material material;
@@ -148,6 +149,7 @@ namespace UnityEngine.UI {
         public Texture texture;
     }
 
+    [RequireComponent(typeof(RectTransform))]
     public class Selectable : UIBehaviour {
         public bool interactable = true;
         public Graphic targetGraphic;
@@ -200,6 +202,7 @@ namespace UnityEngine.UI {
         public float verticalNormalizedPosition = 1f;
     }
 
+    [RequireComponent(typeof(RectTransform))]
     public class CanvasScaler : UIBehaviour {
         public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
         public ScaleMode uiScaleMode;
@@ -208,10 +211,12 @@ namespace UnityEngine.UI {
     }
     public class GraphicRaycaster : UIBehaviour { }
 
+    [RequireComponent(typeof(RectTransform))]
     public class LayoutElement : UIBehaviour {
         public bool ignoreLayout;
         public float minWidth = -1, minHeight = -1, preferredWidth = -1, preferredHeight = -1, flexibleWidth = -1, flexibleHeight = -1;
     }
+    [RequireComponent(typeof(RectTransform))]
     public class ContentSizeFitter : UIBehaviour {
         public enum FitMode { Unconstrained, MinSize, PreferredSize }
         public FitMode horizontalFit, verticalFit;
@@ -219,6 +224,7 @@ namespace UnityEngine.UI {
     [Serializable] public class RectOffset {
         public int left, right, top, bottom;
     }
+    [RequireComponent(typeof(RectTransform))]
     public abstract class LayoutGroup : UIBehaviour {
         public RectOffset padding = new RectOffset();
         public TextAnchor childAlignment;

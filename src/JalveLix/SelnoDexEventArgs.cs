@@ -4,35 +4,35 @@ using UnityEngine;
 namespace JalveLix
 {
     /// <summary>
-    /// Screen-interaction event data. Screen is always "MAG Center"; Element is the caller's
-    /// element name. Both go through ApplyEventFormatting.
+    /// Screen-interaction event data. Screen is always the hub's tag, "Player Hub"; Element is the
+    /// caller's element name. Both go through ApplyEventFormatting.
     /// </summary>
-    public class MagCenterEventArgs : EventArgs
+    public class SelnoDexEventArgs : EventArgs
     {
         private const string OpenValue = "open";
         private const string CloseValue = "close";
-        public MagCenterEventArgs(string element, MagCenterEventType type)
+        public SelnoDexEventArgs(string element, SelnoDexEventType type)
         {
-            Screen = "MAG Center".ApplyEventFormatting();
+            Screen = SelnoDex.Tag.ApplyEventFormatting();
             Element = element.ApplyEventFormatting();
 
-            // Open, ToggleOn and Interaction all map to "open"; Close and ToggleOff map to
+            // Open, ArticleOpen and Interaction all map to "open"; Close and ArticleClose map to
             // "close". Any other type leaves Value null.
             switch (type)
             {
-                case MagCenterEventType.MagCenterOpen:
+                case SelnoDexEventType.SelnoDexOpen:
                     Value = OpenValue;
                     break;
-                case MagCenterEventType.MagCenterClose:
+                case SelnoDexEventType.SelnoDexClose:
                     Value = CloseValue;
                     break;
-                case MagCenterEventType.ToggleOn:
+                case SelnoDexEventType.ArticleOpen:
                     Value = OpenValue;
                     break;
-                case MagCenterEventType.ToggleOff:
+                case SelnoDexEventType.ArticleClose:
                     Value = CloseValue;
                     break;
-                case MagCenterEventType.Interaction:
+                case SelnoDexEventType.Interaction:
                     Value = OpenValue;
                     break;
                 default:
@@ -46,7 +46,7 @@ namespace JalveLix
         public string Element { get; set; }
         public string Value { get; set; }
 
-        public MagCenterEventType Type { get; set; }
+        public SelnoDexEventType Type { get; set; }
 
         public override string ToString()
         {
