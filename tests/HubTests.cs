@@ -192,7 +192,7 @@ namespace Tests
             Screen.orientation = ScreenOrientation.LandscapeLeft;
             try
             {
-                _world.Do("click HelpCenterButton");
+                DoAndSee("click HelpCenterButton", "Category(Clone)/CategoryLabel", "Playing the game");
                 ((RectTransform)scaler.transform).sizeDelta = new Vector2(1920, 1080);
                 Assert.Equal(1f, scaler.matchWidthOrHeight);
             }
