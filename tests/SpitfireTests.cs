@@ -100,13 +100,13 @@ namespace Tests
         {
             ExampleScene.Load();
             Spitfire.VelronoEvents.LogEvent(VelronoEventType.GuiShown, "main", "start", "1");
-            Spitfire.VelronoEvents.LogCustomEvent("first_open", new TrackVars());
+            Spitfire.VelronoEvents.LogCustomEvent("first_open", TrackVars.Create().Add("source", "test"));
 
             _world.Restart();
             _world.StartLoggedIn();
             Engine.Run(2);
             Assert.Single(_world.Server.Events, e => e.EndsWith(",2,main,start,1"));
-            Assert.Single(_world.Server.Events, e => e.StartsWith("first_open"));
+            Assert.Single(_world.Server.Events, e => e == "first_open,source=test");
         }
 
         [Fact]

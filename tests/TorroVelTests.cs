@@ -17,9 +17,9 @@ namespace Tests
 
         public void Dispose() { _world.Dispose(); }
 
-        QueueExecutor NewQueue()
+        QueueExecutor NewQueue(string folder = "queue")
         {
-            return new QueueExecutor(_world.Server.ApiUrl, "idle-merge", new FilePersistence(Path.Combine(_world.SaveFolder, "queue"), Key), HttpExecutorFactory.Create(), Key)
+            return new QueueExecutor(_world.Server.ApiUrl, "idle-merge", new FilePersistence(Path.Combine(_world.SaveFolder, folder), Key), HttpExecutorFactory.Create(), Key)
             {
                 Version = "1.0", Platform = "editor", Locale = "en_US"
             };
@@ -165,6 +165,83 @@ namespace Tests
             Assert.Equal(UserImageGetResult.ResultStatus.FOUND, found.Status);
             Assert.Equal(UserImageGetResult.ResultStatus.NOT_MODIFIED, Fetch(location.url, found.CacheKey).Status);
             Assert.Equal(UserImageGetResult.ResultStatus.NOT_FOUND, Fetch(location.url + "x", null).Status);
+        }
+
+        [Fact]
+        public void UnreachableServerIsRetriedWithBackOffThenGivenUp()
+        {
+            _world.Server.Dispose();
+            var queue = NewQueue();
+            Error error = null;
+            var received = false;
+            queue.QueueRequest(new RequestAutoRegister { user = new SessionUser { deviceId = "device-8" } }, (response, e) => { error = e; received = true; }, true, 2);
+            Assert.False(Pump(queue, () => received, (int)(14 / Engine.FrameStep)));
+            Assert.True(Pump(queue, () => received, (int)(10 / Engine.FrameStep)));
+            Assert.Equal(ConnectorErrorReason.ConnectionLost, ((ConnectorError)error).Reason);
+        }
+
+        [Fact]
+        public void FriendsInviteAcceptListAndPart()
+        {
+            var alice = NewQueue("alice");
+            var bob = NewQueue("bob");
+            LogIn(alice, "device-a");
+            var bobUser = LogIn(bob, "device-b");
+            Error error;
+            Send(alice, new FriendRequests.RequestInviteToFriendship { FriendUserId = bobUser.userId }, out error);
+            Assert.Null(error);
+            var bobsList = Send(bob, new FriendRequests.RequestListFriends(), out error);
+            Assert.Equal(alice.UserId, bobsList.pendingFriendshipRequestsReceived.Single().userId);
+
+            Send(bob, new FriendRequests.RequestAcceptFriendshipInvite { FriendUserId = alice.UserId }, out error);
+            var alicesList = Send(alice, new FriendRequests.RequestListFriends(), out error);
+            Assert.Equal(bobUser.userId, alicesList.users.Single().userId);
+            var again = (FriendRequests.RequestListFriends)new FriendRequests.RequestListFriends().CopyCacheKeys(alicesList);
+            Assert.True(Send(alice, again, out error).IsCacheOk());
+
+            var online = Send(alice, new FriendRequests.RequestCheckOnlineStatusForUsers { FriendsToCheck = new List<long> { bobUser.userId } }, out error);
+            Assert.True(online.onlineStatuses.Single().online);
+
+            Send(alice, new FriendRequests.RequestTerminateFriendship { FriendUserId = bobUser.userId }, out error);
+            Assert.Empty(Send(bob, new FriendRequests.RequestListFriends(), out error).users);
+            Send(bob, new FriendRequests.RequestDeclineFriendshipInvite { FriendUserId = alice.UserId }, out error);
+            Assert.True(TorroVel.Utils.IsServerError(error, ServerError.ENTITY_NOT_FOUND));
+        }
+
+        [Fact]
+        public void UserStateTokenPresenceShareAndUserImage()
+        {
+            var queue = NewQueue();
+            var me = LogIn(queue, "device-7");
+            Error error;
+            Send(queue, new RequestWriteUserState2("progress", new Dictionary<string, int> { { "level", 3 } }), out error);
+            Assert.Equal(3, Send(queue, new RequestReadUserState2("progress"), out error).GetUserState<Dictionary<string, int>>()["level"]);
+
+            var token = Send(queue, new RequestGenerateAccountToken(), out error);
+            Assert.Equal(me.userId, Send(NewQueue("other"), new RequestReadUserWithAccountToken(token.token), out error).userId);
+
+            queue.UpdateApplicationActivity(new ApplicationActivityStatus { ActivityId = 4 }, true);
+            Assert.True(Pump(queue, () => _world.Count("user/updateOnlinePresence") == 1));
+            Assert.EndsWith("/invite/" + me.userId, Send(queue, new CreateShareLinkRequest(), out error).link);
+            Assert.Equal(0, Send(queue, new InstallCountRequest(), out error).installCount);
+
+            var upload = Send(queue, new RequestUserImageUpload(), out error);
+            var post = UserImageUtils.CreateProfileImageUploadWWW(upload, new byte[] { 1, 2, 3 });
+            Assert.True(Engine.RunUntil(() => post.isDone, 100));
+            Send(queue, new RequestUserImageUploadComplete(), out error);
+            Assert.Null(error);
+            var avatar = Send(queue, new RequestReadUser { userIds = new List<string> { me.userId.ToString() } }, out error).applicationAvatarUrl;
+            var get = UserImageUtils.CreateProfileImageGet(avatar, null);
+            get.SendWebRequest();
+            Assert.True(Engine.RunUntil(() => get.isDone, 100));
+            Assert.Equal(UserImageGetResult.ResultStatus.FOUND, UserImageUtils.ParseDoneProfileImageGet(get).Status);
+        }
+
+        [Fact]
+        public void ListsReadOneObjectOrAnArray()
+        {
+            Assert.Equal(5, Newtonsoft.Json.JsonConvert.DeserializeObject<UserList>("{\"user\":{\"userId\":5}}").user.Single().userId);
+            Assert.Equal(new long[] { 5, 6 }, Newtonsoft.Json.JsonConvert.DeserializeObject<UserList>("{\"user\":[{\"userId\":5},{\"userId\":6}]}").user.Select(u => u.userId));
         }
 
         [Fact]
