@@ -170,7 +170,6 @@ namespace Stubs.Server {
             return user;
         }
         static Tuple<long, long> Pair(long a, long b) { return Tuple.Create(Math.Min(a, b), Math.Max(a, b)); }
-        static JObject State(string state) { return new JObject { ["state"] = state }; }
 
         JObject Privacy(long id) {
             var answer = new JObject();

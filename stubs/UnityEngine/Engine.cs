@@ -100,9 +100,14 @@ namespace UnityEngine {
             foreach (var c in go.components.ToList()) if (c is MonoBehaviour && c.awoken && !c.destroyed) Send(c, message);
         }
 
+        static readonly Dictionary<Type, int> s_orders = new Dictionary<Type, int>();
         static int ExecutionOrder(Component c) {
-            var a = (DefaultExecutionOrder)Attribute.GetCustomAttribute(c.GetType(), typeof(DefaultExecutionOrder), true);
-            return a == null ? 0 : a.order;
+            int order;
+            if (!s_orders.TryGetValue(c.GetType(), out order)) {
+                var a = (DefaultExecutionOrder)Attribute.GetCustomAttribute(c.GetType(), typeof(DefaultExecutionOrder), true);
+                s_orders[c.GetType()] = order = a == null ? 0 : a.order;
+            }
+            return order;
         }
 
         static void Wake(Component c) {
