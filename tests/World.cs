@@ -59,16 +59,9 @@ namespace Tests
         }
 
         /// <summary>Runs frames, pausing between them, until the condition holds: for work done off the main thread.</summary>
-        public static bool WaitFor(Func<bool> condition, float seconds = 10)
+        public static bool WaitFor(Func<bool> condition)
         {
-            var until = DateTime.UtcNow.AddSeconds(seconds);
-            while (!condition())
-            {
-                if (DateTime.UtcNow > until) return false;
-                Engine.Frame();
-                System.Threading.Thread.Sleep(2);
-            }
-            return true;
+            return Engine.RunUntil(condition, 5000, 2);
         }
 
         /// <summary>Quits and starts again on the same save folder and server, as a player does.</summary>
@@ -108,10 +101,7 @@ namespace Tests
         {
             GameObject shown;
             try { shown = HostPlayer.Find(name); } catch (ArgumentException) { return null; }
-            var text = shown.GetComponent<UnityEngine.UI.Text>();
-            if (text != null && text.enabled && text.text.Length > 0) return text.text;
-            var image = shown.GetComponent<UnityEngine.UI.Image>();
-            return image != null && image.sprite != null ? "[" + image.sprite.name + "]" : null;
+            return HostPlayer.Shows(shown).FirstOrDefault();
         }
 
         public string SaveFile(string name)

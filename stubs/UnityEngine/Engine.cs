@@ -181,18 +181,16 @@ namespace UnityEngine {
 
         /// <summary>Runs frames for the given seconds of game time, with a real pause after each frame if asked.</summary>
         public static void Run(float seconds, int pauseMilliseconds = 0) {
-            int frames = (int)Math.Ceiling(seconds / FrameStep - 1e-4);
-            for (int i = 0; i < frames; i++) {
-                Frame();
-                if (pauseMilliseconds > 0) System.Threading.Thread.Sleep(pauseMilliseconds);
-            }
+            RunUntil(() => false, (int)Math.Ceiling(seconds / FrameStep - 1e-4), pauseMilliseconds);
         }
 
-        /// <summary>Runs frames until the condition holds; false if it did not within the given frames.</summary>
-        public static bool RunUntil(Func<bool> condition, int maxFrames = 3000) {
+        /// <summary>Runs frames until the condition holds, with a real pause after each frame if asked;
+        /// false if it did not within the given frames.</summary>
+        public static bool RunUntil(Func<bool> condition, int maxFrames = 3000, int pauseMilliseconds = 0) {
             for (int i = 0; i < maxFrames; i++) {
                 if (condition()) return true;
                 Frame();
+                if (pauseMilliseconds > 0) System.Threading.Thread.Sleep(pauseMilliseconds);
             }
             return condition();
         }

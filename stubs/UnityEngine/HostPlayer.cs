@@ -68,12 +68,6 @@ namespace UnityEngine {
             return i < 0;
         }
 
-        static PointerEventData Pointer(GameObject over) {
-            var e = new PointerEventData(EventSystem.current) { position = over.transform.position, pointerEnter = over };
-            Input.mousePosition = over.transform.position;
-            return e;
-        }
-
         /// <summary>The nearest object from this one up that has a handler of the type.</summary>
         static GameObject HandlerOf<T>(GameObject go) {
             for (var t = go.transform; t != null; t = t.parent) if (t.gameObject.GetComponents<T>().Length > 0) return t.gameObject;
@@ -103,7 +97,7 @@ namespace UnityEngine {
 
         public static void Click(string name) {
             var target = Find(name);
-            var e = Pointer(target);
+            var e = new PointerEventData(EventSystem.current);
             MoveTo(s_over, target, e);
             var handler = HandlerOf<IPointerClickHandler>(target);
             if (handler == null) throw new ArgumentException(name + " takes no click");
@@ -114,7 +108,7 @@ namespace UnityEngine {
         public static void Drag(string fromName, string toName) {
             var from = Find(fromName);
             var to = Find(toName);
-            var e = Pointer(from);
+            var e = new PointerEventData(EventSystem.current);
             MoveTo(s_over, from, e);
             var dragged = HandlerOf<IDragHandler>(from) ?? HandlerOf<IBeginDragHandler>(from) ?? HandlerOf<IEndDragHandler>(from);
             e.pointerPress = e.pointerDrag = dragged;
@@ -148,13 +142,17 @@ namespace UnityEngine {
             foreach (var line in Screen()) output.WriteLine(line);
         }
         public static IEnumerable<string> Screen() {
-            foreach (var g in Engine.AllObjects()) {
-                if (!g.activeInHierarchy) continue;
-                foreach (var t in g.GetComponents<Text>())
-                    if (t.enabled && t.text.Length > 0) yield return g.name + ": " + t.text.Replace("\n", " / ");
-                foreach (var i in g.GetComponents<Image>())
-                    if (i.enabled && i.sprite != null) yield return g.name + ": [" + i.sprite.name + "]";
-            }
+            foreach (var g in Engine.AllObjects())
+                if (g.activeInHierarchy)
+                    foreach (var shown in Shows(g)) yield return g.name + ": " + shown;
+        }
+
+        /// <summary>What one object shows: its enabled, non-empty texts, then its art as "[art]".</summary>
+        public static IEnumerable<string> Shows(GameObject g) {
+            foreach (var t in g.GetComponents<Text>())
+                if (t.enabled && t.text.Length > 0) yield return t.text.Replace("\n", " / ");
+            foreach (var i in g.GetComponents<Image>())
+                if (i.enabled && i.sprite != null) yield return "[" + i.sprite.name + "]";
         }
     }
 }
