@@ -10,15 +10,12 @@ namespace Example
 {
     /// <summary>
     /// The player hub's part of the example scene: SelnoDex with its container, the help center, terms and
-    /// data-management wrappers, the navigation and the element prefabs, the theme (blank placeholder fonts),
-    /// the three example buttons and the FPS display.
+    /// data-management wrappers, the navigation and the element prefabs, the three example buttons and the FPS display.
     /// </summary>
     public static class HubScene
     {
         public static void Build(Transform prefabs)
         {
-            SelnoDexSettings.Theme = Theme();
-
             var hub = new GameObject("SelnoDex", typeof(RectTransform), typeof(PrivacyManager), typeof(SelnoDex));
             var privacy = hub.GetComponent<PrivacyManager>();
             var eventSystem = UI("SelnoDexEventSystem", hub.transform, typeof(EventSystem));
@@ -94,14 +91,6 @@ namespace Example
             TestButton("DataManagementButton", canvas, "MY DATA", "DataManagement");
             var fps = UI("Fps", canvas, typeof(FpsDisplay));
             Set(fps.GetComponent<FpsDisplay>(), "m_textField", Label("FpsText", fps.transform, ""));
-        }
-
-        static SelnoDexTheme Theme()
-        {
-            var theme = ScriptableObject.CreateInstance<SelnoDexTheme>();
-            theme.TitleFont = new Font { name = "TitleFont" };
-            theme.BodyFont = new Font { name = "BodyFont" };
-            return theme;
         }
 
         /// <summary>An element as its prefab has it: its background, layout, text field and button parts.</summary>

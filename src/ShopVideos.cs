@@ -28,6 +28,7 @@ public class ShopVideos : MonoBehaviour
     public void SetTimeToNextFreeRunner(int minutesFromNow)
     {
         TimeToNextFreeRunner = DateTime.Now.AddMinutes(minutesFromNow);
+        Core_Merge.SaveLoad.SavePowerUps();
 
         StopAllCoroutines();
         StartCoroutine(CountdownToNextFreeRunner());

@@ -320,6 +320,27 @@ namespace Tests
         }
 
         [Fact]
+        public void TheNextFreeRunnerOfferIsKeptAcrossStarts()
+        {
+            FinishTutorial();
+            _world.Restart();
+            _world.StartGame();
+            NoBoxes();
+            Engine.Run(0.2f);
+            Assert.Equal("FREE RUNNER!", _world.Shown("FreeRunnerToaster"));
+            _world.Do("click ShopButton");
+            _world.Do("click RowAd");
+            _world.Do("click AdWatch");
+            Engine.Run(3.1f);
+
+            _world.Restart();
+            _world.StartGame();
+            Engine.Run(0.2f);
+            Assert.Null(_world.Shown("FreeRunnerToaster"));
+            Assert.InRange(Core_Merge.ShopVideos.TimeToNextFreeRunner, DateTime.Now.AddMinutes(2.5), DateTime.Now.AddMinutes(3));
+        }
+
+        [Fact]
         public void DoubleSpeedLastsFiveMinutesAndDoublesTheLaps()
         {
             FinishTutorial();

@@ -182,7 +182,7 @@ namespace Tests
             DoAndSee("click HelpCenterButton", "Category(Clone)/CategoryLabel", "Playing the game");
             _world.Do("click DoneButton");
             Assert.Equal(new[] { "main/open", "view_help_center/open", "main/close" }, _events.Select(e => e.Element + "/" + e.Value));
-            Assert.Equal("player_hub", _events[0].Screen);
+            Assert.Equal("mag_center", _events[0].Screen);
 
             Assert.Equal("30.0", _world.Shown("FpsText"));
 

@@ -121,6 +121,16 @@ namespace Tests
         }
 
         [Fact]
+        public void LoginListenerThatThrowsIsReportedAsItselfAndLoginCompletes()
+        {
+            ExampleScene.Load();
+            Spitfire.User.OnLogin += (user, loginType) => { throw new InvalidOperationException("listener broke"); };
+            Assert.True(Engine.RunUntil(() => Spitfire.IsLoggedIn && _world.Server.Events.Count > 0, 600));
+            Assert.Contains("Exception: InvalidOperationException: listener broke", _world.Log);
+            Assert.Contains("listener broke", Assert.Single(_world.Server.Events));
+        }
+
+        [Fact]
         public void PushIdIsRegistered()
         {
             _world.StartLoggedIn();

@@ -4,8 +4,8 @@ using UnityEngine;
 namespace JalveLix
 {
     /// <summary>
-    /// Screen-interaction event data. Screen is always the hub's tag, "Player Hub"; Element is the
-    /// caller's element name. Both go through ApplyEventFormatting.
+    /// Screen-interaction event data. Screen is always "MAG Center"; Element is the caller's
+    /// element name. Both go through ApplyEventFormatting.
     /// </summary>
     public class SelnoDexEventArgs : EventArgs
     {
@@ -13,7 +13,7 @@ namespace JalveLix
         private const string CloseValue = "close";
         public SelnoDexEventArgs(string element, SelnoDexEventType type)
         {
-            Screen = SelnoDex.Tag.ApplyEventFormatting();
+            Screen = "MAG Center".ApplyEventFormatting();
             Element = element.ApplyEventFormatting();
 
             // Open, ArticleOpen and Interaction all map to "open"; Close and ArticleClose map to

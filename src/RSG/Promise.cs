@@ -94,7 +94,8 @@ namespace RSG
 		}
 
 		/// <summary>
-		/// A step of the chain: what onResolved throws rejects the next promise.
+		/// A step of the chain: what onResolved throws rejects the next promise. Once the next
+		/// promise has settled, what its own handlers throw goes on to the caller unchanged.
 		/// </summary>
 		private IPromise<ConvertedT> Chain<ConvertedT>(Action<PromisedT, Promise<ConvertedT>> onResolved, Action<Exception, Promise<ConvertedT>> onRejected)
 		{
@@ -105,7 +106,7 @@ namespace RSG
 				{
 					onResolved(v, next);
 				}
-				catch (Exception ex)
+				catch (Exception ex) when (next.state == Promise<ConvertedT>.PromiseState.Pending)
 				{
 					next.Reject(ex);
 				}
@@ -125,7 +126,12 @@ namespace RSG
 
 		public IPromise<ConvertedT> Then<ConvertedT>(Func<PromisedT, IPromise<ConvertedT>> onResolved)
 		{
-			return Chain<ConvertedT>((v, next) => onResolved(v).Then(result => next.Resolve(result)).Catch(next.Reject), (ex, next) => next.Reject(ex));
+			return Chain<ConvertedT>((v, next) =>
+			{
+				var started = onResolved(v);
+				started.Catch(next.Reject);
+				started.Done(next.Resolve);
+			}, (ex, next) => next.Reject(ex));
 		}
 
 		public IPromise<PromisedT> Catch(Action<Exception> onRejected)
@@ -172,17 +178,18 @@ namespace RSG
 			for (var i = 0; i < list.Count; i++)
 			{
 				var index = i;
-				list[i].Then(v =>
-				{
-					results[index] = v;
-					if (--remaining == 0 && !rejected) all.Resolve(results);
-				}).Catch(ex =>
+				list[i].Catch(ex =>
 				{
 					if (!rejected)
 					{
 						rejected = true;
 						all.Reject(ex);
 					}
+				});
+				list[i].Done(v =>
+				{
+					results[index] = v;
+					if (--remaining == 0 && !rejected) all.Resolve(results);
 				});
 			}
 			return all;

@@ -160,6 +160,8 @@ namespace UnityEngine {
                 asset = so;
             } else if (type.IsAssignableFrom(typeof(TextAsset))) {
                 asset = new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
+            } else if (type == typeof(Font)) {
+                asset = new Font { name = Path.GetFileName(path) };
             } else return null;
             s_loaded[type.FullName + ":" + path] = asset;
             return asset;
@@ -175,8 +177,8 @@ namespace UnityEngine {
                     var declared = new List<JsonProperty>();
                     foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
                         if (f.IsNotSerialized || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
-                        if (typeof(Object).IsAssignableFrom(f.FieldType)) continue;
                         var p = CreateProperty(f, memberSerialization);
+                        if (typeof(Object).IsAssignableFrom(f.FieldType)) p.Converter = s_assetReference;
                         p.Readable = p.Writable = true;
                         declared.Add(p);
                     }
@@ -185,6 +187,15 @@ namespace UnityEngine {
                 return list;
             }
         }
+        /// <summary>An asset names another asset by its resource path, as a Unity asset refers to another.</summary>
+        class AssetReference : JsonConverter {
+            public override bool CanConvert(Type type) { return typeof(Object).IsAssignableFrom(type); }
+            public override object ReadJson(JsonReader reader, Type type, object existing, JsonSerializer serializer) {
+                return reader.Value == null ? null : Resources.Load((string)reader.Value, type);
+            }
+            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) { writer.WriteValue(((Object)value).name); }
+        }
+        static readonly JsonConverter s_assetReference = new AssetReference();
         static readonly JsonSerializerSettings s_settings = new JsonSerializerSettings {
             ContractResolver = new FieldsResolver(),
             ObjectCreationHandling = ObjectCreationHandling.Replace,
