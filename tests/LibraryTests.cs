@@ -38,59 +38,22 @@ namespace Tests
             Assert.Contains("Log: Simple Object", _world.Log);
         }
 
+        /// <summary>The promise cases that no SpitfireApi caller's test takes.</summary>
         [Fact]
-        public void CatchRunsAndSkipsTheRestOfTheChain()
+        public void InnerRejectionReachesTheOuterCatchAndAllRejectsOnce()
         {
-            var steps = new List<string>();
-            var failing = new Promise<int>();
-            failing.Then(v => { steps.Add("then"); })
-                .Catch(e => steps.Add("catch " + e.Message))
-                .Done(v => steps.Add("done"));
-            failing.Reject(new Exception("boom"));
-            Assert.Equal(new[] { "catch boom" }, steps);
-
+            var errors = new List<string>();
             var working = new Promise<int>();
-            working.Then(v => v * 2)
-                .Then(v => Promise<string>.Rejected(new Exception("x")).Catch(e => { }).Then(s => s + v))
-                .Catch(e => steps.Add("inner " + e.Message));
+            working.Then(v => Promise<string>.Rejected(new Exception("x")).Catch(e => { }).Then(s => s + v))
+                .Catch(e => errors.Add("inner " + e.Message));
             working.Resolve(3);
-            Assert.Equal("inner x", steps.Last());
-        }
-
-        [Fact]
-        public void ThenTransformsAndChains()
-        {
-            string result = null;
-            var start = new Promise<int>();
-            start.Then(v => v + 1)
-                .Then(v => { var inner = new Promise<string>(); inner.Resolve("n=" + v); return (IPromise<string>)inner; })
-                .Done(v => result = v);
-            start.Resolve(1);
-            Assert.Equal("n=2", result);
-        }
-
-        [Fact]
-        public void AllResolvesInOrderOrRejectsOnce()
-        {
-            var a = new Promise<int>();
-            var b = new Promise<int>();
-            IEnumerable<int> values = null;
-            Promise<int>.All(new IPromise<int>[] { a, b }).Done(v => values = v);
-            b.Resolve(2);
-            Assert.Null(values);
-            a.Resolve(1);
-            Assert.Equal(new[] { 1, 2 }, values);
 
             var c = new Promise<int>();
             var d = new Promise<int>();
-            var errors = new List<string>();
             Promise<int>.All(new IPromise<int>[] { c, d }).Catch(e => errors.Add(e.Message));
             c.Reject(new Exception("c"));
             d.Reject(new Exception("d"));
-            Assert.Equal(new[] { "c" }, errors);
-
-            Promise<int>.All(new IPromise<int>[0]).Done(v => values = v);
-            Assert.Empty(values);
+            Assert.Equal(new[] { "inner x", "c" }, errors);
         }
     }
 }

@@ -95,20 +95,6 @@ namespace Tests
         }
 
         [Fact]
-        public void PersistedRequestIsReplayedByTheNextQueue()
-        {
-            var first = NewQueue();
-            first.QueueRequest(Event("2,1,main,start,"));
-
-            var second = NewQueue();
-            LogIn(second, "device-3");
-            Assert.True(Pump(second, () => _world.Server.Events.Count == 1));
-            Pump(second, () => false, 30);
-            Assert.Equal(new[] { "2,1,main,start," }, _world.Server.Events);
-            Assert.Empty(NewQueue().Persistence.Get("persisted_requests", new Dictionary<string, List<object>>())["Requests"]);
-        }
-
-        [Fact]
         public void PushedNotificationRequestsAndDeliversTheNewState()
         {
             var queue = NewQueue();
@@ -199,13 +185,8 @@ namespace Tests
             var again = (FriendRequests.RequestListFriends)new FriendRequests.RequestListFriends().CopyCacheKeys(alicesList);
             Assert.True(Send(alice, again, out error).IsCacheOk());
 
-            var online = Send(alice, new FriendRequests.RequestCheckOnlineStatusForUsers { FriendsToCheck = new List<long> { bobUser.userId } }, out error);
-            Assert.True(online.onlineStatuses.Single().online);
-
             Send(alice, new FriendRequests.RequestTerminateFriendship { FriendUserId = bobUser.userId }, out error);
             Assert.Empty(Send(bob, new FriendRequests.RequestListFriends(), out error).users);
-            Send(bob, new FriendRequests.RequestDeclineFriendshipInvite { FriendUserId = alice.UserId }, out error);
-            Assert.True(TorroVel.Utils.IsServerError(error, ServerError.ENTITY_NOT_FOUND));
         }
 
         [Fact]

@@ -15,7 +15,4 @@ namespace UnityEngine {
     public class AndroidJavaClass : AndroidJavaObject {
         public AndroidJavaClass(string className) : base(className) { }
     }
-    public class AndroidJavaException : Exception {
-        public AndroidJavaException(string message) : base(message) { }
-    }
 }

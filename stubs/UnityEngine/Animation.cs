@@ -100,19 +100,12 @@ namespace UnityEngine {
 
     /// <summary>The audio device: what would sound is printed, one line a clip.</summary>
     public class AudioSource : Behaviour {
-        public AudioClip clip;
-        public float volume = 1f;
-        public bool loop, mute, playOnAwake;
-        public bool isPlaying { get; private set; }
         public static readonly List<string> Played = new List<string>();
         static void Sound(AudioClip c) {
             var n = c == null ? "(none)" : c.name;
             Played.Add(n);
             Console.Out.WriteLine("Sound " + n);
         }
-        public void Play() { Sound(clip); isPlaying = true; }
         public void PlayOneShot(AudioClip c) { Sound(c); }
-        public void PlayOneShot(AudioClip c, float volumeScale) { Sound(c); }
-        public void Stop() { isPlaying = false; }
     }
 }

@@ -22,7 +22,7 @@ namespace UnityEngine {
         static List<Component> s_pending;
         static int s_suspended;
 
-        class Invocation { public MonoBehaviour target; public string method; public float at, repeat; }
+        class Invocation { public MonoBehaviour target; public string method; public float at; }
 
         /// <summary>Forgets every object, as a fresh start of the player does (tests start from here).</summary>
         public static void Reset() {
@@ -215,7 +215,6 @@ namespace UnityEngine {
                 if (!more) { co.stack.Pop(); continue; }
                 var current = top.Current;
                 if (current is WaitForSeconds w) { co.waitUntil = Time.time + w.seconds; co.waitingFor = w; return; }
-                if (current is WaitForSecondsRealtime wr) { co.waitUntil = Time.time + wr.seconds; co.waitingFor = wr; return; }
                 if (current is Coroutine other) { co.waitingFor = other; return; }
                 if (current is IEnumerator nested) { co.stack.Push(nested); continue; }
                 co.waitUntil = Time.time; co.waitingFor = Time.frameCount;
@@ -235,28 +234,21 @@ namespace UnityEngine {
             }
             s_coroutines.RemoveAll(c => c.finished);
         }
-        internal static void StopCoroutine(Coroutine co) { if (co != null) co.finished = true; }
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine) {
-            foreach (var co in s_coroutines) if (co.owner == owner && co.stack.Contains(routine)) co.finished = true;
-        }
         internal static void StopAllCoroutines(MonoBehaviour owner) {
             foreach (var co in s_coroutines) if (ReferenceEquals(co.owner, owner)) co.finished = true;
         }
 
         // ---- Invoke -------------------------------------------------------------------------------
-        internal static void Invoke(MonoBehaviour target, string method, float time, float repeat) {
-            s_invokes.Add(new Invocation { target = target, method = method, at = Time.time + time, repeat = repeat });
+        internal static void Invoke(MonoBehaviour target, string method, float time) {
+            s_invokes.Add(new Invocation { target = target, method = method, at = Time.time + time });
         }
         internal static void CancelInvoke(MonoBehaviour target, string method) {
             s_invokes.RemoveAll(i => ReferenceEquals(i.target, target) && (method == null || i.method == method));
         }
-        internal static bool IsInvoking(MonoBehaviour target, string method) {
-            return s_invokes.Any(i => ReferenceEquals(i.target, target) && i.method == method);
-        }
         static void RunInvokes() {
             foreach (var inv in s_invokes.ToList()) {
                 if (inv.at > Time.time + 1e-5f || !s_invokes.Contains(inv)) continue;
-                if (inv.repeat > 0) inv.at += inv.repeat; else s_invokes.Remove(inv);
+                s_invokes.Remove(inv);
                 if (!inv.target.destroyed) Send(inv.target, inv.method);
             }
         }
@@ -331,8 +323,6 @@ namespace UnityEngine {
         static GameObject CreateCopies(GameObject original, Dictionary<Object, Object> map) {
             var copy = new GameObject(original.name);
             copy.activeSelfValue = original.activeSelfValue;
-            copy.tag = original.tag;
-            copy.layer = original.layer;
             if (original.transform is RectTransform) copy.ReplaceTransform(new RectTransform());
             map[original] = copy;
             map[original.transform] = copy.transform;

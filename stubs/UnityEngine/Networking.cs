@@ -46,14 +46,12 @@ namespace UnityEngine.Networking {
         public long responseCode { get; private set; }
         public string error { get; private set; }
         public bool isNetworkError { get; private set; }
-        public bool isHttpError { get { return responseCode >= 400; } }
 
         public UnityWebRequest(string url) : this(url, "GET", null, null) { }
         public UnityWebRequest(string url, string method) : this(url, method, null, null) { }
         public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler) {
             this.url = url; this.method = method; this.downloadHandler = downloadHandler; this.uploadHandler = uploadHandler;
         }
-        public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri, "GET", new DownloadHandlerBuffer(), null); }
 
         public void SetRequestHeader(string name, string value) { _headers[name] = value; }
         public string GetResponseHeader(string name) { string v; return _responseHeaders.TryGetValue(name, out v) ? v : null; }

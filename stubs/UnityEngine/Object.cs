@@ -32,7 +32,6 @@ namespace UnityEngine {
 
         public static Object FindObjectOfType(Type type) { return Engine.FindObjectOfType(type); }
         public static T FindObjectOfType<T>() where T : Object { return (T)Engine.FindObjectOfType(typeof(T)); }
-        public static T[] FindObjectsOfType<T>() where T : Object { return Engine.FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Clone(original, parent); }
@@ -46,7 +45,6 @@ namespace UnityEngine {
 
         public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target) { }
     }
 
@@ -54,8 +52,6 @@ namespace UnityEngine {
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfValue = true;
         public Transform transform { get; private set; }
-        public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, new Type[0]) { }
@@ -74,7 +70,6 @@ namespace UnityEngine {
         public bool activeInHierarchy {
             get { return activeSelfValue && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
-        public bool isStatic;
 
         public void SetActive(bool value) {
             if (activeSelfValue == value) return;
@@ -126,17 +121,6 @@ namespace UnityEngine {
                 if (includeInactive || go.activeInHierarchy) list.AddRange(go.GetComponents<T>());
             return list.ToArray();
         }
-        public T GetComponentInParent<T>() {
-            for (var t = transform; t != null; t = t.parent) {
-                var c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
-
-        public static GameObject Find(string name) {
-            return Engine.AllObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
-        }
         public void SendMessage(string methodName) { Engine.SendMessage(this, methodName); }
     }
 
@@ -147,7 +131,6 @@ namespace UnityEngine {
         public GameObject gameObject { get { return _gameObject; } }
         public Transform transform { get { return _gameObject.transform; } }
         public override string name { get { return _gameObject != null ? _gameObject.name : base.name; } set { if (_gameObject != null) _gameObject.name = value; else base.name = value; } }
-        public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
@@ -155,7 +138,6 @@ namespace UnityEngine {
         public T GetComponentInChildren<T>(bool includeInactive) { return _gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return _gameObject.GetComponentInParent<T>(); }
         public void SendMessage(string methodName) { Engine.SendMessage(_gameObject, methodName); }
     }
 
@@ -178,15 +160,10 @@ namespace UnityEngine {
             var m = Engine.FindMethod(GetType(), methodName);
             return Engine.StartCoroutine(this, (System.Collections.IEnumerator)m.Invoke(this, null));
         }
-        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutine(routine); }
-        public void StopCoroutine(System.Collections.IEnumerator routine) { Engine.StopCoroutine(this, routine); }
         public void StopAllCoroutines() { Engine.StopAllCoroutines(this); }
-        public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.Invoke(this, methodName, time, repeatRate); }
+        public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
         public void CancelInvoke() { Engine.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class ScriptableObject : Object {
@@ -217,15 +194,5 @@ namespace UnityEngine {
     public sealed class WaitForSeconds : YieldInstruction {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-    public sealed class WaitForSecondsRealtime : YieldInstruction {
-        internal float seconds;
-        public WaitForSecondsRealtime(float time) { seconds = time; }
-    }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitUntil : CustomYieldInstruction {
-        readonly Func<bool> _predicate;
-        public WaitUntil(Func<bool> predicate) { _predicate = predicate; }
-        public override bool keepWaiting { get { return !_predicate(); } }
     }
 }

@@ -11,20 +11,15 @@ using Newtonsoft.Json.Serialization;
 namespace UnityEngine {
     public static class Time {
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static float timeScale = 1f;
         public static int frameCount { get; private set; }
         internal static void Advance(float step) {
             frameCount++;
-            unscaledDeltaTime = step;
             deltaTime = step * timeScale;
             time += deltaTime;
-            unscaledTime += step;
         }
-        internal static void Reset() { deltaTime = unscaledDeltaTime = time = unscaledTime = 0; frameCount = 0; timeScale = 1f; }
+        internal static void Reset() { deltaTime = time = 0; frameCount = 0; timeScale = 1f; }
     }
 
     public enum LogType { Error, Assert, Warning, Log, Exception }
@@ -37,13 +32,10 @@ namespace UnityEngine {
         }
         public static void Log(object message) { Write(LogType.Log, Convert.ToString(message), ""); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message) { Write(LogType.Warning, Convert.ToString(message), Environment.StackTrace); }
         public static void LogWarning(object message, Object context) { LogWarning(message); }
-        public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
         public static void LogError(object message) { Write(LogType.Error, Convert.ToString(message), Environment.StackTrace); }
         public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
         public static void LogException(Exception exception) {
             Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace);
         }
@@ -51,7 +43,6 @@ namespace UnityEngine {
     }
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor, WebGLPlayer }
     public enum SystemLanguage {
         Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
         Finnish, French, German, Greek, Hebrew, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian,
@@ -81,10 +72,7 @@ namespace UnityEngine {
             set { s_persistentDataPath = value; PlayerPrefs.Reload(); }
         }
         public static string version = "1.0";
-        public static string productName = "Game";
         public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static int targetFrameRate = -1;
         public static SystemLanguage systemLanguage = SystemLanguage.English;
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -94,7 +82,6 @@ namespace UnityEngine {
             OpenedUrls.Add(url);
             Console.Out.WriteLine("OpenURL " + url);
         }
-        public static void Quit() { }
     }
 
     /// <summary>Player preferences, kept in PlayerPrefs.json in the save folder.</summary>
@@ -114,31 +101,23 @@ namespace UnityEngine {
         internal static void Reload() { s_values = null; }
         static void Set(string key, object value) { Values[key] = value; Save(); }
         public static void Save() { File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values)); }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void SetString(string key, string value) { Set(key, value); }
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { object v; return Values.TryGetValue(key, out v) ? Convert.ToString(v) : defaultValue; }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { object v; return Values.TryGetValue(key, out v) ? Convert.ToInt32(v) : defaultValue; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { object v; return Values.TryGetValue(key, out v) ? Convert.ToSingle(v) : defaultValue; }
     }
 
     /// <summary>
     /// The project's Resources folder: text files load as TextAsset, ScriptableObject assets from their JSON file,
-    /// and what the host registered (prefabs, art) by its path.
+    /// fonts as blank placeholders.
     /// </summary>
     public static class Resources {
         /// <summary>The folder: set by the host, else the RESOURCES_PATH environment setting, else Resources beside the program.</summary>
         public static string RootPath = Environment.GetEnvironmentVariable("RESOURCES_PATH") ?? Path.Combine(AppContext.BaseDirectory, "Resources");
-        static readonly Dictionary<string, Object> s_registered = new Dictionary<string, Object>();
         static readonly Dictionary<string, Object> s_loaded = new Dictionary<string, Object>();
 
-        public static void Register(string path, Object asset) { s_registered[Normalise(path)] = asset; }
         internal static void ClearCache() { s_loaded.Clear(); }
         static string Normalise(string path) { return path.Replace('\\', '/'); }
 
@@ -147,7 +126,6 @@ namespace UnityEngine {
         public static Object Load(string path, Type type) {
             path = Normalise(path);
             Object asset;
-            if (s_registered.TryGetValue(path, out asset) && type.IsInstanceOfType(asset)) return asset;
             if (s_loaded.TryGetValue(type.FullName + ":" + path, out asset)) return asset;
             var dir = Path.Combine(RootPath, Path.GetDirectoryName(path) ?? "");
             if (!Directory.Exists(dir)) return null;
@@ -224,7 +202,6 @@ namespace UnityEngine {
     public static class SystemInfo {
         public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
         public static string deviceModel { get { return "Standalone host"; } }
-        public static string deviceUniqueIdentifier { get { return "standalone-host"; } }
     }
 
     public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32 }
@@ -235,9 +212,6 @@ namespace UnityEngine {
         static readonly HashSet<KeyCode> s_down = new HashSet<KeyCode>();
         public static void PressKey(KeyCode key) { s_down.Add(key); }
         public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
-        public static bool GetKey(KeyCode key) { return s_down.Contains(key); }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButton(int button) { return false; }
         internal static void EndFrame() { s_down.Clear(); }
         internal static void Reset() { s_down.Clear(); mousePosition = Vector3.zero; }
     }
@@ -247,7 +221,6 @@ namespace UnityEngine {
         public TextAsset() : this("") { }
         public TextAsset(string text) { _text = text; }
         public string text { get { return _text; } }
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(_text); } }
     }
     /// <summary>Art and fonts carry no pixels here: each is a blank placeholder with a name.</summary>
     public class Sprite : Object { }
@@ -260,26 +233,10 @@ namespace UnityEngine {
         internal byte[] data;
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
         public bool LoadImage(byte[] bytes) { data = bytes; return true; }
-        public byte[] EncodeToPNG() { return data; }
-        public byte[] EncodeToJPG() { return data; }
     }
-    public class Camera : Behaviour {
-        public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
-    }
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+    public class Camera : Behaviour { }
     public class Canvas : Behaviour {
         public Camera worldCamera;
-        public RenderMode renderMode;
-        public int sortingOrder;
-        public float scaleFactor = 1f;
-    }
-    public class CanvasGroup : Behaviour {
-        public float alpha = 1f;
-        public bool interactable = true, blocksRaycasts = true;
-    }
-    public class SpriteRenderer : Behaviour {
-        public Sprite sprite;
-        public Color color = Color.white;
     }
 
     public static class RectTransformUtility {
@@ -293,12 +250,7 @@ namespace UnityEngine {
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int min, int max) { } }
     [AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; public int order; }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class DefaultExecutionOrder : Attribute {
         public readonly int order;
@@ -321,8 +273,5 @@ namespace UnityEngine.Serialization {
 }
 
 namespace UnityEngine.SceneManagement {
-    public struct Scene { public string name; }
-    public static class SceneManager {
-        public static Scene GetActiveScene() { return new Scene { name = "Main" }; }
-    }
+    public static class SceneManager { }
 }

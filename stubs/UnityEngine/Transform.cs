@@ -1,9 +1,8 @@
 // Stand-in for the Unity engine: Transform and RectTransform as a plain hierarchy (no rotation maths beyond angles).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-    public class Transform : Component, IEnumerable {
+    public class Transform : Component {
         internal readonly List<Transform> children = new List<Transform>();
         Transform _parent;
         public Vector3 localPosition;
@@ -22,10 +21,7 @@ namespace UnityEngine {
             get { return _parent; }
             set { SetParent(value); }
         }
-        public Transform root { get { return _parent == null ? this : _parent.root; } }
         public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 
         public Vector3 lossyScale {
             get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); }
@@ -43,8 +39,6 @@ namespace UnityEngine {
             get { return Quaternion.Euler(localEulerAngles); }
             set { localEulerAngles = value.eulerAngles; }
         }
-        public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
-        public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
         public void Rotate(float xAngle, float yAngle, float zAngle) { localEulerAngles += new Vector3(xAngle, yAngle, zAngle); }
         public void Rotate(Vector3 eulers) { localEulerAngles += eulers; }
 
@@ -71,10 +65,6 @@ namespace UnityEngine {
             foreach (var c in children) if (c.name == n) return c;
             return null;
         }
-        public bool IsChildOf(Transform p) {
-            for (var t = this; t != null; t = t._parent) if (t == p) return true;
-            return false;
-        }
     }
 
     public class RectTransform : Transform {
@@ -93,7 +83,6 @@ namespace UnityEngine {
                     if (g.activeInHierarchy) Engine.SendMessage(g, "OnRectTransformDimensionsChange");
             }
         }
-        public Vector2 offsetMin, offsetMax;
 
         internal override void CopyFrom(Transform other) {
             base.CopyFrom(other);
@@ -104,9 +93,5 @@ namespace UnityEngine {
             set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
         }
         public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
-        public void SetSizeWithCurrentAnchors(Axis axis, float size) {
-            if (axis == Axis.Horizontal) sizeDelta = new Vector2(size, sizeDelta.y); else sizeDelta = new Vector2(sizeDelta.x, size);
-        }
-        public enum Axis { Horizontal, Vertical }
     }
 }

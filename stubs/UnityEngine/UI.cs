@@ -6,7 +6,6 @@ using System.Collections.Generic;
 namespace UnityEngine.Events {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
     public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
     [Serializable]
@@ -29,25 +28,16 @@ namespace UnityEngine.Events {
     [Serializable]
     public class UnityEvent : UnityEventBase {
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public void Invoke() { InvokeAll(); }
     }
     [Serializable]
     public abstract class UnityEvent<T0> : UnityEventBase {
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
         public void Invoke(T0 arg0) { InvokeAll(arg0); }
-    }
-    [Serializable]
-    public abstract class UnityEvent<T0, T1> : UnityEventBase {
-        public void AddListener(UnityAction<T0, T1> call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { listeners.Remove(call); }
-        public void Invoke(T0 arg0, T1 arg1) { InvokeAll(arg0, arg1); }
     }
     [Serializable]
     public abstract class UnityEvent<T0, T1, T2> : UnityEventBase {
         public void AddListener(UnityAction<T0, T1, T2> call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0, T1, T2> call) { listeners.Remove(call); }
         public void Invoke(T0 arg0, T1 arg1, T2 arg2) { InvokeAll(arg0, arg1, arg2); }
     }
 }
@@ -55,8 +45,6 @@ namespace UnityEngine.Events {
 namespace UnityEngine.EventSystems {
     public interface IEventSystemHandler { }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
     public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
@@ -64,10 +52,7 @@ namespace UnityEngine.EventSystems {
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
     public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
 
-    public class BaseEventData {
-        public GameObject selectedObject;
-    }
-    public class PointerEventData : BaseEventData {
+    public class PointerEventData {
         public Vector2 position;
         public Vector2 delta;
         public bool dragging;
@@ -119,34 +104,16 @@ namespace UnityEngine.UI {
     }
     public abstract class MaskableGraphic : Graphic { }
 
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-    public enum HorizontalWrapMode { Wrap, Overflow }
-    public enum VerticalWrapMode { Truncate, Overflow }
-
     public class Text : MaskableGraphic {
         [SerializeField] protected string m_Text = "";
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
         public Font font;
         public int fontSize = 14;
-        public FontStyle fontStyle;
         public TextAnchor alignment;
-        public bool supportRichText = true, resizeTextForBestFit;
-        public HorizontalWrapMode horizontalOverflow;
-        public VerticalWrapMode verticalOverflow;
-        public float lineSpacing = 1f;
-        public float preferredHeight { get { return fontSize * 1.2f; } }
     }
 
     public class Image : MaskableGraphic {
         public Sprite sprite;
-        public enum Type { Simple, Sliced, Tiled, Filled }
-        public Type type;
-        public float fillAmount = 1f;
-        public bool preserveAspect;
-        public void SetNativeSize() { }
-    }
-    public class RawImage : MaskableGraphic {
-        public Texture texture;
     }
 
     [RequireComponent(typeof(RectTransform))]
@@ -165,26 +132,13 @@ namespace UnityEngine.UI {
         }
     }
 
-    public class Toggle : Selectable {
-        [Serializable] public class ToggleEvent : UnityEvent<bool> { }
-        public ToggleEvent onValueChanged = new ToggleEvent();
-        bool _isOn;
-        public bool isOn { get { return _isOn; } set { if (_isOn == value) return; _isOn = value; onValueChanged.Invoke(value); } }
-    }
-
     public class InputField : Selectable {
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
         [Serializable] public class SubmitEvent : UnityEvent<string> { }
-        public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
-        public enum LineType { SingleLine, MultiLineSubmit, MultiLineNewline }
         [SerializeField] string m_Text = "";
         public OnChangeEvent onValueChanged = new OnChangeEvent();
         public SubmitEvent onEndEdit = new SubmitEvent();
         public Text textComponent;
-        public Graphic placeholder;
-        public ContentType contentType;
-        public LineType lineType;
-        public int characterLimit;
         public string text {
             get { return m_Text; }
             set {
@@ -197,36 +151,22 @@ namespace UnityEngine.UI {
         }
     }
 
-    public class ScrollRect : UIBehaviour {
-        public RectTransform content;
-        public float verticalNormalizedPosition = 1f;
-    }
-
     [RequireComponent(typeof(RectTransform))]
     public class CanvasScaler : UIBehaviour {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-        public ScaleMode uiScaleMode;
-        public Vector2 referenceResolution = new Vector2(800, 600);
         public float matchWidthOrHeight;
     }
-    public class GraphicRaycaster : UIBehaviour { }
 
     [RequireComponent(typeof(RectTransform))]
     public class LayoutElement : UIBehaviour {
-        public bool ignoreLayout;
-        public float minWidth = -1, minHeight = -1, preferredWidth = -1, preferredHeight = -1, flexibleWidth = -1, flexibleHeight = -1;
+        public float preferredWidth = -1;
     }
     [RequireComponent(typeof(RectTransform))]
     public class ContentSizeFitter : UIBehaviour {
         public enum FitMode { Unconstrained, MinSize, PreferredSize }
         public FitMode horizontalFit, verticalFit;
     }
-    [Serializable] public class RectOffset {
-        public int left, right, top, bottom;
-    }
     [RequireComponent(typeof(RectTransform))]
     public abstract class LayoutGroup : UIBehaviour {
-        public RectOffset padding = new RectOffset();
         public TextAnchor childAlignment;
     }
     public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup {
@@ -234,12 +174,6 @@ namespace UnityEngine.UI {
         public bool childForceExpandWidth = true, childForceExpandHeight = true, childControlWidth, childControlHeight;
     }
     public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class GridLayoutGroup : LayoutGroup {
-        public Vector2 cellSize, spacing;
-    }
-    public class Mask : UIBehaviour { public bool showMaskGraphic = true; }
-    public class RectMask2D : UIBehaviour { }
 }
 
 namespace UnityEngine {
