@@ -230,9 +230,8 @@ namespace UnityEngine {
         public int width, height;
     }
     public class Texture2D : Texture {
-        internal byte[] data;
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public bool LoadImage(byte[] bytes) { data = bytes; return true; }
+        public bool LoadImage(byte[] bytes) { return true; }
     }
     public class Camera : Behaviour { }
     public class Canvas : Behaviour {
