@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Example;
 using JalveLix;
 using SpitfireApi;
 using UnityEngine;
@@ -75,6 +76,9 @@ namespace Tests
             _world.Do("key escape");
             _world.Do("wait 0.1");
             Assert.False(SelnoDex.IsOpen);
+
+            // an article's headings and links show as their text
+            Assert.Equal("Runners\r\nsee the shop", "<h2 id=\"r\">Runners</h2><a href=\"http://studio.example\">see the shop</a>".ConvertHtmlTags());
         }
 
         [Fact]
@@ -85,6 +89,22 @@ namespace Tests
             Assert.Null(_world.Shown("Category(Clone)/CategoryLabel"));
             Engine.Run(5.1f);
             Assert.Null(_world.Shown("PreloaderText"));
+        }
+
+        [Fact]
+        public void ACategoryShownAgainAfterAnotherFailedToLoadShowsItsSections()
+        {
+            DoAndSee("click HelpCenterButton", "Category(Clone)/CategoryLabel", "Playing the game");
+            DoAndSee("click Category(Clone)", "HelpCenterSectionsViewController/Category(Clone)/CategoryLabel", "Runners");
+            _world.Do("click BackButton");
+            var helpCenter = _world.Server.HelpCenterUrl;
+            World.HelpCenterAt(_world.Server.BaseUrl + "nothing-here/{0}/{1}/");
+            _world.Do("click Category(Clone)#1");
+            Assert.True(World.WaitFor(() => _world.Shown("HelpCenterSectionsViewController/Category(Clone)/CategoryLabel") == null && _world.Shown("HelpCenterMainViewController/Category(Clone)/CategoryLabel") != null));
+            Engine.Run(5.1f);
+
+            World.HelpCenterAt(helpCenter);
+            DoAndSee("click Category(Clone)", "HelpCenterSectionsViewController/Category(Clone)/CategoryLabel", "Runners");
         }
 
         [Fact]
@@ -111,6 +131,16 @@ namespace Tests
             _world.Do("click TermsAccept");
             Assert.False(SelnoDex.IsOpen);
             Assert.True(World.WaitFor(() => _world.Count("privacy/acceptTermsOfService") == 1));
+
+            // the terms over the open help center: the game's frame rate comes back once both close
+            Application.targetFrameRate = 30;
+            DoAndSee("click HelpCenterButton", "Category(Clone)/CategoryLabel", "Playing the game");
+            _world.Do("click TermsButton");
+            _world.Do("click TermsAccept");
+            Assert.True(SelnoDex.IsOpen);
+            _world.Do("click DoneButton");
+            Assert.False(SelnoDex.IsOpen);
+            Assert.Equal(30, Application.targetFrameRate);
         }
 
         [Fact]
@@ -135,6 +165,11 @@ namespace Tests
             _world.Do("click OpenRequestData");
             Assert.True(World.WaitFor(() => (_world.Shown("RequestStatusLabel") ?? "").StartsWith("The password for your data is ")));
             Assert.Equal("me@example.org", _world.Shown("EmailText"));
+
+            // the status as it is written to a log keeps the password out
+            var status = UnityEngine.Object.FindObjectOfType<PrivacyManager>().LatestDataRequestStatus.DataDumpStatus;
+            Assert.True(status.HasPassword);
+            Assert.DoesNotContain(status.password, status.ToString());
         }
 
         [Fact]
@@ -202,6 +237,16 @@ namespace Tests
                 Screen.height = 1920;
                 Screen.orientation = ScreenOrientation.Portrait;
             }
+            _world.Do("click DoneButton");
+
+            // a hub destroyed and built again, as a scene reload without don't-destroy-on-load does: only the new one answers
+            UnityEngine.Object.Destroy(HostPlayer.Find("SelnoDex"));
+            Engine.Frame();
+            Engine.LoadScene(() => HubScene.Build(ExampleScene.Off(new GameObject("Prefabs")).transform));
+            _events.Clear();
+            DoAndSee("click HelpCenterButton", "Category(Clone)/CategoryLabel", "Playing the game");
+            _world.Do("click DoneButton");
+            Assert.Equal(new[] { "main/open", "view_help_center/open", "main/close" }, _events.Select(e => e.Element + "/" + e.Value));
         }
     }
 }

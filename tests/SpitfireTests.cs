@@ -46,6 +46,21 @@ namespace Tests
         }
 
         [Fact]
+        public void ARefusedRegistrationIsReportedAsALoginFailure()
+        {
+            var api = (Dictionary<string, Func<Newtonsoft.Json.Linq.JObject, object>>)typeof(GameServer)
+                .GetField("_api", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(_world.Server);
+            api["user/autoRegister"] = r => throw new Refusal(ServerError.INTERNAL_ERROR, "registration closed");
+            ExampleScene.Load();
+            Exception failure = null;
+            Spitfire.User.OnLoginFailed += e => failure = e;
+            Assert.True(Engine.RunUntil(() => failure != null, 600), "no login failure");
+            Assert.Contains(ServerError.INTERNAL_ERROR, failure.Message);
+            Assert.False(Spitfire.IsLoggedIn);
+            Assert.Equal(0, _world.Count("user/login"));
+        }
+
+        [Fact]
         public void SettingsButtonFetchesSettingsAndLevelIsShown()
         {
             _world.StartLoggedIn();

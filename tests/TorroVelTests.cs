@@ -92,6 +92,18 @@ namespace Tests
             queue.Update();
             Assert.Equal(1, _world.Count("game/common/events"));
             Assert.Equal(new[] { "1,3,main,held,1" }, _world.Server.Events);
+
+            // one that failed to connect and waits to retry is not queued again by a replay
+            var port = new Uri(_world.Server.BaseUrl).Port;
+            _world.Server.Dispose();
+            queue.QueueRequest(Event("2,3,main,retried,1"));
+            Assert.True(Pump(queue, () => queue.GetRequestsOut() == 0));
+            Assert.True(Pump(queue, () => queue.GetRequestsOut() == 1));
+            queue.QueuePersistedRequests();
+            _world.UseServer(new Stubs.Server.GameServer(Program.SharedKeyHex, port));
+            Assert.True(Pump(queue, () => _world.Count("game/common/events") == 1, (int)(6 / Engine.FrameStep)));
+            Pump(queue, () => false, 30);
+            Assert.Equal(1, _world.Count("game/common/events"));
         }
 
         [Fact]
@@ -235,6 +247,13 @@ namespace Tests
             Assert.Equal(42, again.userId);
             Assert.Equal("secret-name", again.username);
             Assert.DoesNotContain("secret-name", System.Text.Encoding.UTF8.GetString(File.ReadAllBytes(Path.Combine(folder, "player"))));
+
+            // a file that cannot be written is a failure, not a silent success
+            Directory.CreateDirectory(Path.Combine(folder, "taken"));
+            var store = new FilePersistence(folder, Key);
+            Assert.False(store.Put("taken", again));
+            Assert.Equal(42, store.Get("taken", new SessionUser()).userId);
+            Assert.Throws<UnauthorizedAccessException>(() => new FilePersistence(folder, Key).PutWithException("taken", again));
         }
     }
 }

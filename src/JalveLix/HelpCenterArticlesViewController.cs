@@ -7,11 +7,12 @@ namespace JalveLix
     {
         /// <summary>
         /// Removes the previous model's elements before the request, so a failed request leaves the
-        /// list empty.
+        /// list empty, and forgets which model was loaded, so showing it again requests it anew.
         /// </summary>
         protected override void PerformRequest()
         {
             Collection.Clear();
+            CacheId = 0;
             RequestManager.Instance
                 .GetArticles(Model.Id)
                 .OnSuccess(OnContentReceived)

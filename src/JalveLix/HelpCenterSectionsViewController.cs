@@ -7,8 +7,9 @@ namespace JalveLix
         protected override void PerformRequest()
         {
             // Removes the previous category's elements first, so a reused instance never mixes old
-            // and new sections.
+            // and new sections, and forgets which category was loaded.
             Collection.Clear();
+            CacheId = 0;
             RequestManager.Instance
                 .GetSections(Model.Id)
                 .OnSuccess(OnContentReceived)

@@ -95,6 +95,9 @@ namespace JalveLix
 				return;
 
 			Instance = null;
+
+			AbstractViewWrapper.OnWrapperOpened.RemoveListener(OnWrapperOpenedHandler);
+			AbstractViewWrapper.OnWrapperClosed.RemoveListener(OnWrapperClosedHandler);
 		}
 
 		#endregion
@@ -209,13 +212,13 @@ namespace JalveLix
 			// Set Language
 			Localisation.SetLanguage(language);
 
-			// Override values
-			_originalFrameRate = Application.targetFrameRate;
+			// Override values, keeping the originals only when the hub is not open yet
+			if (!IsOpen) _originalFrameRate = Application.targetFrameRate;
 			Application.targetFrameRate = SelnoDexSettings.FrameRate;
 
 			// Override drag threshold so to make the UI much easier to drag on 
 			// high-resolution displays.
-			_originalDragThreshold = EventSystem.current.pixelDragThreshold;
+			if (!IsOpen) _originalDragThreshold = EventSystem.current.pixelDragThreshold;
 			EventSystem.current.pixelDragThreshold = Mathf.Max(
 				_originalDragThreshold,
 				(int)(_originalDragThreshold * Screen.dpi / 160.0f));

@@ -50,6 +50,20 @@ namespace JalveLix
             {"<img>", string.Empty},
             {"<span>", string.Empty},
             {"</span>", string.Empty},
+            {"<h1>", string.Empty},
+            {"</h1>", "\r\n"},
+            {"<h2>", string.Empty},
+            {"</h2>", "\r\n"},
+            {"<h3>", string.Empty},
+            {"</h3>", "\r\n"},
+            {"<h4>", string.Empty},
+            {"</h4>", "\r\n"},
+            {"<h5>", string.Empty},
+            {"</h5>", "\r\n"},
+            {"<h6>", string.Empty},
+            {"</h6>", "\r\n"},
+            {"<a>", string.Empty},
+            {"</a>", string.Empty},
             {"&nbsp;", string.Empty},
             {"&amp;", "&"},
             {"&rsquo;", "'"},
@@ -84,9 +98,9 @@ namespace JalveLix
                 {
                     var closingIndex = n + toRemoveLen;
                     // If the character right after the tag name is not '>', the tag has
-                    // attributes. Everything up to the next '>' is removed. If no '>' follows, the
-                    // text is left as it is.
-                    if (builder[closingIndex] != ClosingBracketChar)
+                    // attributes. Everything up to the next '>' is removed. If no '>' follows, or
+                    // the text ends at the tag name, the text is left as it is.
+                    if (closingIndex < builder.Length && builder[closingIndex] != ClosingBracketChar)
                     {
                         for (int j = builder.Length, k = closingIndex; k < j; k++)
                         {

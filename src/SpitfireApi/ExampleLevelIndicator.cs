@@ -32,6 +32,12 @@ namespace SpitfireApi
             Spitfire.Instance.Get<MyGameMethods>().OnMyGameDataReceived += UpdateLevelText;
         }
 
+        private void OnDestroy()
+        {
+            // a Spitfire already destroyed took the listener with it
+            if (Spitfire.Instance != null) Spitfire.Instance.Get<MyGameMethods>().OnMyGameDataReceived -= UpdateLevelText;
+        }
+
         private void UpdateLevelText(MyGameDataResponse myGameData)
         {
             _levelText.text = myGameData.LevelId.ToString();

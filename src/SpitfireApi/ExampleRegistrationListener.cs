@@ -13,7 +13,18 @@ namespace SpitfireApi
         private void Start()
         {
             // listen for a required registration
-            Spitfire.Instance.User.OnRegistrationRequired += () => StartCoroutine(SimulateShowingTermsOfService());
+            Spitfire.Instance.User.OnRegistrationRequired += OnRegistrationRequired;
+        }
+
+        private void OnRegistrationRequired()
+        {
+            StartCoroutine(SimulateShowingTermsOfService());
+        }
+
+        private void OnDestroy()
+        {
+            // a Spitfire already destroyed took the listener with it
+            if (Spitfire.Instance != null) Spitfire.Instance.User.OnRegistrationRequired -= OnRegistrationRequired;
         }
 
         /// <summary>

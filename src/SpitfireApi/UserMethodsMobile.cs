@@ -105,6 +105,8 @@ namespace SpitfireApi
                 .Then(newUser => TriggerUserUpdate(newUser))
                 .Catch(registrationError =>
                 {
+                    Utils.LogError(UserMethods.Tag, registrationError);
+                    TriggerOnLoginFailed(registrationError);
                 })
                 .Done(newUser => Login());
         }

@@ -24,6 +24,8 @@ namespace SpitfireApi
                     _implementation = new UtilsAmazon();
                     break;
             }
+#else
+            _implementation = new UtilsStub();
 #endif
         }
 

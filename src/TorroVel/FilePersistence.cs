@@ -49,6 +49,7 @@ namespace TorroVel {
         File.WriteAllBytes(path, jsonEncrypted);
       } catch (Exception e) {
         Debug.LogWarning(e);
+        throw;
       }
     }
 
@@ -72,7 +73,10 @@ namespace TorroVel {
       try {
         SaveToFile(name, pootis);
       } catch (Exception sauce) {
-        Debug.LogException(sauce);
+        // a warning, as an exception log is reported as an event that is persisted in turn; the
+        // value is still kept for this session
+        Debug.LogWarning(sauce);
+        base.Put(name, pootis);
         return false;
       }
 

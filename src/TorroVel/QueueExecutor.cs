@@ -340,6 +340,8 @@ namespace TorroVel
                     () => { return response.Response.Done; },
                     () =>
                     {
+                        // Cleared before the branches, so a retry queued below stays marked as queued.
+                        rawRequest.Queued = false;
                         String url = GetURL(response.Request.URI);
                         if (response.Response.Error)
                         {
@@ -416,9 +418,6 @@ namespace TorroVel
                             if (receiver != null)
                                 receiver(null, new ConnectorError(string.Format("invalid status code ({0}", response.Response.Status), ConnectorErrorReason.InvalidHTTPStatusCode));
                         }
-
-                        // Runs after every branch, including both retry branches.
-                        rawRequest.Queued = false;
                     }
                     );
             });

@@ -52,7 +52,7 @@ namespace TorroVel
 
         public override string ToString()
         {
-            return string.Format("[DataDumpRequestStatus] userId: {0}, email: {1}, state: {2}, password: {3}", userId, email, state, password);
+            return string.Format("[DataDumpRequestStatus] userId: {0}, email: {1}, state: {2}, hasPassword: {3}", userId, email, state, HasPassword);
         }
     }
 

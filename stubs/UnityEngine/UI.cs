@@ -33,11 +33,13 @@ namespace UnityEngine.Events {
     [Serializable]
     public abstract class UnityEvent<T0> : UnityEventBase {
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
+        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
         public void Invoke(T0 arg0) { InvokeAll(arg0); }
     }
     [Serializable]
     public abstract class UnityEvent<T0, T1, T2> : UnityEventBase {
         public void AddListener(UnityAction<T0, T1, T2> call) { listeners.Add(call); }
+        public void RemoveListener(UnityAction<T0, T1, T2> call) { listeners.Remove(call); }
         public void Invoke(T0 arg0, T1 arg1, T2 arg2) { InvokeAll(arg0, arg1, arg2); }
     }
 }

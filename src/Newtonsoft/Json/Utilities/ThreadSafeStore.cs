@@ -44,8 +44,8 @@ namespace Newtonsoft.Json.Utilities
             {
                 if (_store == null)
                 {
-                    _store = new Dictionary<TKey, TValue>();
-                    _store[key] = value;
+                    // Filled before it is published, so a lock-free reader never sees it mid-insert.
+                    _store = new Dictionary<TKey, TValue> { [key] = value };
                 }
                 else
                 {
