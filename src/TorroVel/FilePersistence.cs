@@ -72,10 +72,9 @@ namespace TorroVel {
     public override bool Put(string name, object pootis) {
       try {
         SaveToFile(name, pootis);
-      } catch (Exception sauce) {
-        // a warning, as an exception log is reported as an event that is persisted in turn; the
-        // value is still kept for this session
-        Debug.LogWarning(sauce);
+      } catch (Exception) {
+        // SaveToFile has logged it as a warning (an exception log is reported as an event that
+        // is persisted in turn); the value is still kept for this session
         base.Put(name, pootis);
         return false;
       }
