@@ -20,8 +20,8 @@ public static class NumberConverter {
 			amount /= thousand;
 			number++;
 			if (amount < 1000) {
-				BigInteger test1 = BigInteger.Multiply (amount, thousand);
-				decimalAmount = BigInteger.Subtract (originalAmount, test1);
+				BigInteger wholeThousands = BigInteger.Multiply (amount, thousand);
+				decimalAmount = BigInteger.Subtract (originalAmount, wholeThousands);
 			} 
 		}
 

@@ -20,10 +20,10 @@ namespace JalveLix
             return def;
         }
 
-        public virtual bool Put(string name, object pootis)
+        public virtual bool Put(string name, object value)
         {
             // An existing entry is overwritten, and this always returns true.
-            _memcache[name] = pootis;
+            _memcache[name] = value;
             return true;
         }
 

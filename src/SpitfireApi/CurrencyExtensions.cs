@@ -11,7 +11,7 @@ namespace SpitfireApi
         /// </summary>
         public static bool Contains(this List<Currency> currencies, CurrencyId currencyId)
         {
-            return currencies.Any(wallet => wallet.Id == currencyId);
+            return currencies.Any(currency => currency.Id == currencyId);
         }
     }
 }

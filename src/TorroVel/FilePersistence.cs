@@ -58,9 +58,9 @@ namespace TorroVel {
         return base.Get(name, def);
       } else if (File.Exists(GetPath(name))) {
         try {
-          T stuff = LoadFromFile<T>(name);
-          base.Put(name, stuff); // write to memcache for faster loading next time
-          return stuff;
+          T value = LoadFromFile<T>(name);
+          base.Put(name, value); // write to memcache for faster loading next time
+          return value;
         } catch (Exception e) {
           Debug.LogWarning(e);
         }
@@ -69,22 +69,22 @@ namespace TorroVel {
       return def;
     }
 
-    public override bool Put(string name, object pootis) {
+    public override bool Put(string name, object value) {
       try {
-        SaveToFile(name, pootis);
+        SaveToFile(name, value);
       } catch (Exception) {
         // SaveToFile has logged it as a warning (an exception log is reported as an event that
         // is persisted in turn); the value is still kept for this session
-        base.Put(name, pootis);
+        base.Put(name, value);
         return false;
       }
 
-      return base.Put(name, pootis);
+      return base.Put(name, value);
     }
 
-    public override void PutWithException(string name, object pootis) {
-      SaveToFile(name, pootis);
-      base.PutWithException(name, pootis);
+    public override void PutWithException(string name, object value) {
+      SaveToFile(name, value);
+      base.PutWithException(name, value);
     }
 
     public override bool Contains(string name) {

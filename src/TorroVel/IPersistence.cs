@@ -20,15 +20,15 @@ namespace TorroVel
 		/// Store a reprosentation of the specified object
 		/// </summary>
 		/// <param name="name">The name of the variable</param>
-		/// <param name="pootis">The object to store</param>
+		/// <param name="value">The object to store</param>
 		/// <returns>True on success</returns>
-		bool Put(string name, object pootis);
+		bool Put(string name, object value);
 
 		/// <summary>
 		/// It takes the same inputs as Put but returns nothing, so a failure can only surface as a
 		/// thrown exception.
 		/// </summary>
-		void PutWithException(string name, object pootis);
+		void PutWithException(string name, object value);
 		
 		/// <summary>
 		/// Removes a specified entry

@@ -15,13 +15,13 @@ namespace TorroVel {
       }
     }
 
-    public virtual bool Put(string name, System.Object pootis) {
-      memcache[name] = pootis;
+    public virtual bool Put(string name, System.Object value) {
+      memcache[name] = value;
       return true;
     }
 
-    public virtual void PutWithException(string name, System.Object pootis) {
-      Put(name, pootis);
+    public virtual void PutWithException(string name, System.Object value) {
+      Put(name, value);
     }
 
     public virtual bool Contains(string name) {
