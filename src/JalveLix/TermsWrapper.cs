@@ -55,7 +55,7 @@ namespace JalveLix
         {
             SelnoDex.TriggerEvent(new SelnoDexEventArgs("terms_browser_page_from_popup", SelnoDexEventType.Interaction));
 
-            Application.OpenURL("https://www.studio.example/privacy.html");
+            Application.OpenURL(SelnoDexSettings.TermsPageUrl);
         }
         
         /// <summary>

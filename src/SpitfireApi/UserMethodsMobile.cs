@@ -70,7 +70,7 @@ namespace SpitfireApi
                 {
                     Utils.LogError(UserMethods.Tag, error);
                     TriggerOnLoginFailed(error);
-                    if (TorroVel.Utils.IsServerError(new Error(error.Message), "unknown username") || TorroVel.Utils.IsServerError(new Error(error.Message), "wrong password"))
+                    if (TorroVel.Utils.IsServerError(new Error(error.Message), ServerError.UNKOWN_USERNAME) || TorroVel.Utils.IsServerError(new Error(error.Message), ServerError.WRONG_PASSWORD))
                     {
                         // Re-register if the username provided to login was invalid
                         UpdateUserData(new SessionUser());

@@ -386,7 +386,7 @@ namespace TorroVel
                             string responseBody = Velrono.DeserializeResponseToString(response.Request.EncryptionKey, response.Request.EncryptionSalt, response.Response.Body);
                             Debug.LogWarning("Received Response(" + url + "): " + Regex.Unescape(responseBody));
                             ServerError serverError = Velrono.DeserializeErrorResponse(responseBody);
-                            if ("force upgrade".Equals(serverError.ServerMessage))
+                            if (ServerError.FORCE_UPGRADE.Equals(serverError.ServerMessage))
                             {
                                 if (this.ForceUpgradeReceivedEvent != null)
                                     this.ForceUpgradeReceivedEvent();
