@@ -49,7 +49,7 @@ public class XPManager : MonoBehaviour {
 	public void UpdateBar () {
 		int levelXPSpan = xpData.XPToNextLevel (CurrentLevel) - xpData.XPAtStartOfLevel (CurrentLevel);
 		int currentXP = XP - xpData.XPAtStartOfLevel (CurrentLevel);
-		float percentageOfLevel = (float)currentXP / (float)levelXPSpan;
+		float percentageOfLevel = (float)currentXP / levelXPSpan;
 
 		fillWidth.sizeDelta = new Vector2 (percentageOfLevel * widthMultiplier, fillWidth.sizeDelta.y);
 	}
@@ -93,6 +93,6 @@ public class XPManager : MonoBehaviour {
 			return 1f;
 		}
 
-		return Mathf.Pow (1.1f, (float)CurrentLevel);
+		return Mathf.Pow (1.1f, CurrentLevel);
 	}
 }

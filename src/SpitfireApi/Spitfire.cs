@@ -157,7 +157,7 @@ namespace SpitfireApi
             var type = typeof(T);
 
             // Throws KeyNotFoundException when T was never registered.
-            return (T) (object) _methodMap[type];
+            return (T) _methodMap[type];
         }
     }
 }
