@@ -30,9 +30,7 @@ public class ShopValues : MonoBehaviour
             BigInteger ratio = new BigInteger(multiplier * 100);
 
             BigInteger multiplied = BigInteger.Multiply(Core_Merge.CharacterList.CharacterOfLevel(level).StartPrice, ratio);
-            BigInteger divided = BigInteger.Divide(multiplied, new BigInteger(100));
-
-            return divided;
+            return BigInteger.Divide(multiplied, new BigInteger(100));
         }
     }
 

@@ -14,10 +14,9 @@ namespace JalveLix
         /// </summary>
         public static Color Luminance(this Color color, float lum)
         {
-            var c = new Color(Mathf.Clamp01(color.r + color.r * lum),
+            return new Color(Mathf.Clamp01(color.r + color.r * lum),
                 Mathf.Clamp01(color.g + color.g * lum),
                 Mathf.Clamp01(color.b + color.b * lum));
-            return c;
         }
     }
 }

@@ -46,8 +46,7 @@ namespace JalveLix
             }
 
             // The index is parsed as a numeric string, so Enum.Parse yields that integer value.
-            var language = (Language) Enum.Parse(typeof(Language), index.ToString());
-            return language;
+            return (Language) Enum.Parse(typeof(Language), index.ToString());
         }
     }
 }

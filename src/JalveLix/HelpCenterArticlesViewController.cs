@@ -56,9 +56,8 @@ namespace JalveLix
         public override void Hide()
         {
             var items = Collection.List.FindAll(element => element is ArticleToggleElement);
-            foreach (BaseElement baseElement in items)
+            foreach (ArticleToggleElement element in items)
             {
-                var element = (ArticleToggleElement) baseElement;
                 element.HideBody();
             }
             base.Hide();

@@ -120,8 +120,7 @@ namespace JalveLix
 
         public T GetViewController<T>() where T : ViewController
         {
-            var viewController = _views.LastOrDefault(view => view is T) as T;
-            return viewController;
+            return _views.LastOrDefault(view => view is T) as T;
         }
 
         public void ClearViewCache()

@@ -147,9 +147,8 @@ namespace JalveLix
         {
             // Only absolute http or https URIs pass. Relative links, other schemes and null all
             // give false.
-            var uriResult = System.Uri.TryCreate(source, System.UriKind.Absolute, out var uri)
-                          && (uri.Scheme == System.Uri.UriSchemeHttp || uri.Scheme == System.Uri.UriSchemeHttps);
-            return uriResult;
+            return System.Uri.TryCreate(source, System.UriKind.Absolute, out var uri)
+                   && (uri.Scheme == System.Uri.UriSchemeHttp || uri.Scheme == System.Uri.UriSchemeHttps);
         }
 
         public static string ApplyEventFormatting(this string source)

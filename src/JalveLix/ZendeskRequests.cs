@@ -21,9 +21,7 @@ namespace JalveLix
 				using (var webClient = new MagWebClient())
 				{
 					webClient.Encoding = Encoding.UTF8;
-					string result = webClient.DownloadString(testUrl);
-
-					return result;
+					return webClient.DownloadString(testUrl);
 				}
 			});
 
@@ -40,9 +38,7 @@ namespace JalveLix
 				webClient.Encoding = Encoding.UTF8;
 				string result = webClient.DownloadString(categoriesUrl);
 				
-				GetCategoriesResponse getCategoriesResponse = JsonUtility.FromJson<GetCategoriesResponse>(result);
-
-				return getCategoriesResponse;
+				return JsonUtility.FromJson<GetCategoriesResponse>(result);
 			}
 		}
 
@@ -56,9 +52,7 @@ namespace JalveLix
 				webClient.Encoding = Encoding.UTF8;
 				string result = webClient.DownloadString(sectionsUrl);
 				
-				GetSectionsResponse getCategoriesResponse = JsonUtility.FromJson<GetSectionsResponse>(result);
-
-				return getCategoriesResponse;
+				return JsonUtility.FromJson<GetSectionsResponse>(result);
 			}
 		}
 
@@ -72,9 +66,7 @@ namespace JalveLix
 				webClient.Encoding = Encoding.UTF8;
 				string result = webClient.DownloadString(articlesUrl);
 
-				GetArticlesResponse getArticlesResponse = JsonUtility.FromJson<GetArticlesResponse>(result);
-
-				return getArticlesResponse;
+				return JsonUtility.FromJson<GetArticlesResponse>(result);
 			}
 		}
 	}

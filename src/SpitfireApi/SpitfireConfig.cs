@@ -121,8 +121,6 @@ namespace SpitfireApi
 
                     if (_instance == null)
                     {
-                        var assetPath = string.Join(".", new[] {AssetName, AssetExtension});
-                        
                         // With no asset, an in-memory instance with default values is used:
                         // Staging, GooglePlay, Auto registration and the initialized game page
                         // URL.

@@ -75,9 +75,7 @@ namespace TorroVel {
     internal static string DeserializeResponseToString(byte[] encryptionKey, byte[] encryptionSalt, byte[] responseBody) {
 
       var decrypted = Encryption.Decrypt(responseBody, encryptionKey, encryptionSalt);
-      var responseBodyString = Encoding.UTF8.GetString(decrypted);
-
-      return responseBodyString;
+      return Encoding.UTF8.GetString(decrypted);
     }
 
     public static T DeserializeResponse<T>(string responseBody) where T : Response {
@@ -93,9 +91,7 @@ namespace TorroVel {
 
     internal static ServerError DeserializeErrorResponse(string responseBody) {
       ServerError.ServerErrorResponse serverErrorResponse = JsonConvert.DeserializeObject<ServerError.ServerErrorResponse>(responseBody);
-      ServerError serverError = new ServerError(serverErrorResponse);
-
-      return serverError;
+      return new ServerError(serverErrorResponse);
     }
 
 

@@ -48,8 +48,7 @@ namespace JalveLix.UI
             _textField.fontSize = Theme.TitleFontSize;
 
             var color = Theme.NavbarForegroundColor;
-            var textField = _textField;
-            _doneButton.ButtonIcon.color = _backButton.ButtonIcon.color = textField.color = color;
+            _doneButton.ButtonIcon.color = _backButton.ButtonIcon.color = _textField.color = color;
 
             color = Theme.NavbarBackgroundColor;
             _doneButton.BackgroundColor = _backButton.BackgroundColor = BackgroundColor = color;
