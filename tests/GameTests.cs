@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>G1-G16: the merge game as the example scene builds it, played with typed commands.</summary>
+    /// <summary>The merge game as the example scene builds it, played with typed commands.</summary>
     public class GameTests : IDisposable
     {
         readonly World _world = new World();

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J1-J7: the player hub in the example scene, against the stand-in servers.</summary>
+    /// <summary>The player hub in the example scene, against the stand-in servers.</summary>
     public class HubTests : IDisposable
     {
         readonly World _world = new World();

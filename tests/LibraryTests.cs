@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>G17 number format, L1 JSON samples, V6 promises as the SpitfireApi callers chain them.</summary>
+    /// <summary>The number format, the JSON samples and the promises as the SpitfireApi callers chain them.</summary>
     public class LibraryTests : IDisposable
     {
         readonly World _world = new World();

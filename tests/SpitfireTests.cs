@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>S1-S8: Spitfire as the example scene builds it, against the stand-in server.</summary>
+    /// <summary>Spitfire as the example scene builds it, against the stand-in server.</summary>
     public class SpitfireTests : IDisposable
     {
         readonly World _world = new World();

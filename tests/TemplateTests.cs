@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>T1-T4: TemplateUI's screens, menu, popups and spinner in the example scene.</summary>
+    /// <summary>TemplateUI's screens, menu, popups and spinner in the example scene.</summary>
     public class TemplateTests : IDisposable
     {
         readonly World _world = new World();

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>V1-V4: the queue with the real UnityRequestHttpExecutor against the stand-in server.</summary>
+    /// <summary>The queue with the real UnityRequestHttpExecutor against the stand-in server.</summary>
     public class TorroVelTests : IDisposable
     {
         readonly World _world = new World();
