@@ -49,9 +49,9 @@ public class OfflineEarningsManager : MonoBehaviour
         else
         {
             // give base earnings for half the time you were gone
-            double timeGoneInHalfOrderSeconds = timeGone.TotalSeconds;
-            timeGoneInHalfOrderSeconds /= 2;
-            baseToEarn = BigInteger.Multiply(revPerSecond, new BigInteger(timeGoneInHalfOrderSeconds));
+            double halfTimeGoneInSeconds = timeGone.TotalSeconds;
+            halfTimeGoneInSeconds /= 2;
+            baseToEarn = BigInteger.Multiply(revPerSecond, new BigInteger(halfTimeGoneInSeconds));
         }
         earningsText.text = NumberConverter.Convert(baseToEarn);
     }

@@ -16,7 +16,7 @@ namespace SpitfireApi
         public IPromise<User> VerifyPurchase(CommerceProduct commerceProduct, string receipt, string receiptTransactionId, int price,
             string purchaseCurrency, int level, string currencyId, string campaignKey)
         {
-            var sessionUserPromise = new Promise<User>();
+            var userPromise = new Promise<User>();
             var request = new RequestPurchase
             {
                 product = commerceProduct,
@@ -30,10 +30,10 @@ namespace SpitfireApi
             };
             _spitfire.QueueExecutor.QueueRequest(request, (user, error) =>
             {
-                if (error == null) sessionUserPromise.Resolve(user);
-                else sessionUserPromise.Reject(new Exception(error.Message));
+                if (error == null) userPromise.Resolve(user);
+                else userPromise.Reject(new Exception(error.Message));
             });
-            return sessionUserPromise;
+            return userPromise;
         }
 
         public IPromise<CommerceDetails> GetProducts()
